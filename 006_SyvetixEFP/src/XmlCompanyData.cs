@@ -129,6 +129,14 @@ namespace Syvetix.EFP
         {
         }
 
+        public string CompanyID
+        {
+            get
+            {
+                return this.GetStringValue("CompanyID");
+            }
+        }
+
         public bool IsSubmitter
         {
             get

@@ -571,6 +571,34 @@ namespace Syvetix.EFP
         /// state returns every 1099-MISC form. Forms whose State is null never match a non-empty
         /// state.
         /// </summary>
+        /// <summary>
+        /// The forms of the given type ("1099-MISC" reads the Form1099Misc elements; null or empty
+        /// reads every form), filtered by state when one is given.
+        /// </summary>
+        public override IEnumerable<Dictionary<string, object>> Vendor1099s(string companyID, string type, string state)
+        {
+            foreach (XmlCompanyData company in companies)
+            {
+                if (companyID == null || companyID.Length == 0 || company.CompanyID == companyID ) {
+                    foreach (XmlVendorData vendor in company.Vendors)
+                    {
+                        foreach (KeyValuePair<string, List<XmlData>> forms in vendor.Children)
+                        {
+                            if (type == null || type.Length == 0 || string.Equals(forms.Key, "Form" + type.Replace("-", ""), StringComparison.OrdinalIgnoreCase))
+                            {
+                                foreach (XmlData form1099 in forms.Value)
+                                {
+                                    if (state == null || state.Length == 0 || state == form1099.GetStringValue("State"))
+                                    {
+                                        yield return form1099.GetData();
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
         public override IEnumerable<Dictionary<string, object>> Vendor1099Miscs(string companyID, string state)
         {
             foreach (XmlCompanyData company in companies)
@@ -824,6 +852,21 @@ namespace Syvetix.EFP
                         foreach (XmlData form1099 in vendor.Form1098T)
                         {
                             yield return form1099.GetData();
+                        }
+                    }
+                }
+            }
+        }
+        public override IEnumerable<Dictionary<string, object>> Vendor1042Ss(string companyID)
+        {
+            foreach (XmlCompanyData company in companies)
+            {
+                if (companyID == null || companyID.Length == 0 || company.CompanyID == companyID ) {
+                    foreach (XmlVendorData vendor in company.Vendors)
+                    {
+                        foreach (XmlData form1042 in vendor.Form1042S)
+                        {
+                            yield return form1042.GetData();
                         }
                     }
                 }

@@ -114,6 +114,18 @@ namespace Syvetix.EFP
             }
         }
 
+        public List<XmlData> Form1042S
+        {
+            get
+            {
+                if (this.Children.ContainsKey("Form1042S"))
+                {
+                    return this.Children["Form1042S"];
+                }
+                return new List<XmlData>();
+            }
+        }
+
         public List<XmlData> Form1099B
         {
             get
