@@ -28,6 +28,10 @@ namespace Syvetix.DalvoBex
 				// setup, lands in Update.log beside the executable.
 				Logger.StartLoggingIfNot(Application.StartupPath + "\\Update.log");
 				Logger.WriteToLog("Starting to set up permissions");
+				// Where the system has no Program Files folder (Mono on Linux) the paths below are
+				// relative and the permissions throw; that is logged like a failed Assert.
+				try
+				{
 				FileIOPermission fi = new FileIOPermission(FileIOPermissionAccess.AllAccess, Application.StartupPath);
 				FileIOPermission fr = new FileIOPermission(FileIOPermissionAccess.Read, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), "Syvetix Software"));
 				FileIOPermission fw = new FileIOPermission(FileIOPermissionAccess.Write, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), "Syvetix Software"));
@@ -35,8 +39,6 @@ namespace Syvetix.DalvoBex
 				ps.AddPermission(fi);
 				ps.AddPermission(fr);
 				ps.AddPermission(fw);
-				try
-				{
 					Logger.WriteToLog("Calling get permission access");
 					// A failed Assert is logged and startup carries on, so the updater still runs
 					// with whatever permissions it already has.

@@ -1,0 +1,21 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Syvetix.GSUtils
+{
+	public class Crypto
+	{
+		/// <summary>
+		/// Masks a text for the log: a one-way digest, so the log shows whether the same text came
+		/// again without showing it.
+		/// </summary>
+		public static string CryptIt(string text)
+		{
+			using (SHA256 sha = SHA256.Create())
+			{
+				return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(text)));
+			}
+		}
+	}
+}

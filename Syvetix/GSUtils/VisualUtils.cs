@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace Syvetix.GSUtils
+{
+	public class VisualUtils
+	{
+		public static void ShowError(string message, string title)
+		{
+			MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+	}
+}
