@@ -1,5 +1,4 @@
 using Syvetix.EFPCommon.Data;
-using Syvetix.EFP.EFPCommon.EFPWebService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +13,7 @@ namespace Syvetix.EFP
     {
         public abstract string CreatorType { get; }
 
-        public abstract byte[] CreateEFile(byte[] spec, IDataProvider dataProvider, out byte[] friendlyEFile, bool validateOnly = false);
+        public abstract byte[] CreateEFile(byte[] spec, IDataProvider dataProvider, ref byte[] friendlyEFile, bool validateOnly = false);
 
         #region Methods
 

@@ -5,16 +5,16 @@ namespace Syvetix.EFP
         public EFPError()
         { }
 
-        public EFPError(string error, EFPErrorType errortype = EFPErrorType.Other, EFPErrorSeverity severity = EFPErrorSeverity.Error, string companyID = null, string employeeID = null, string friendlyEmployeeOrCompanyName = null, string dataColumn = null, string agencyErrorID = null, int errorID = 0, object errorObject = null)
+        public EFPError(string error, EFPErrorType type = EFPErrorType.Other, EFPErrorSeverity severity = EFPErrorSeverity.Error, string companyID = null, string employeeID = null, string companyName = null, string fieldName = null, string agencyErrorID = null, int errorID = 0, object errorObject = null)
         {
             Message = error;
-            ErrorType = errortype;
+            ErrorType = type;
             CompanyID = companyID;
             EmployeeID = employeeID;
-            DataColumn = dataColumn;
+            DataColumn = fieldName;
             Severity = severity;
 
-            FriendlyWho = friendlyEmployeeOrCompanyName;
+            FriendlyWho = companyName;
             if (FriendlyWho == null)
             {
                 if (employeeID == null)

@@ -9,7 +9,7 @@ namespace Syvetix.EFP
         public EFPTotal()
         { }
 
-        public EFPTotal(string totalName, object value, string companyID, TotalType typeOfTotal = TotalType.Other)
+        public EFPTotal(string totalName, object value, string companyID = null, TotalType typeOfTotal = TotalType.Other)
         {
             TotalName = totalName;
             Value = value;

@@ -85,6 +85,8 @@ namespace Syvetix.EFP
         decimal TotalPaymentHistoryBetweenDates(string companyID, string jurisdiction, string type, string subType, DateTime start, DateTime end);
         decimal Total940StateCreditReductionColumn(string companyID, string column);
         decimal Total940ScheduleRColumn(string companyID, string column);
+        int Count940StateCreditReductionColumn(string companyID, string column);
+        int Count940ScheduleRColumn(string companyID, string column);
         int TotalWorksites(string companyID);
         int TotalVendors(string companyID);
         int TotalVendor1099s(string companyID, string type, string state);

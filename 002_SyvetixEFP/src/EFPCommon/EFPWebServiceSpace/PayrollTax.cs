@@ -512,13 +512,17 @@ namespace Syvetix.EFP {
         Script, 
         Data, 
         Validation, 
-        Other
+        Other,
+        ProductionError,
+        FrameworkError
     }
 
     public enum TotalClassification
     {
         CompanyTotal, 
-        OverallTotal
+        OverallTotal,
+        CompanySpecific = CompanyTotal,
+        Overall = OverallTotal
     }
     
     public enum TotalType
