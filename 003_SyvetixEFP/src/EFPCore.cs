@@ -15,6 +15,11 @@ namespace Syvetix.EFP
 {
     public class EFPCore
     {
+        public enum AtlasType
+        {
+            Unemployment
+        }
+
         [System.Runtime.InteropServices.DllImport("msvcrt.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
         static extern int memcmp(byte[] b1, byte[] b2, IntPtr count);
 

@@ -35,7 +35,7 @@ namespace Syvetix.EFP
         /// if any, in additionalErrors. The filing, period, creator totals and workspace parameters
         /// are not read here. If no companies are returned, the result is an empty list.
         /// </summary>
-        public List<EFPTotal> GetTotals(IDataProvider dataProvider, EFPWebServiceSpace.FilingInfo eFiling, DateTime reportingPeriodStart, DateTime reportingPeriodEnd, List<EFPTotal> totalsFromCreator, List<EFPError> additionalErrors, List<LiabilityCheckInfo> liabilitiesToVerify, SourceWorkspaceType sourceWorkspaceType)
+        public List<EFPTotal> GetTotals(IDataProvider dataProvider, EFPCommon.EFPWebServiceSpace.FilingInfo eFiling, DateTime reportingPeriodStart, DateTime reportingPeriodEnd, List<EFPTotal> totalsFromCreator, List<EFPError> additionalErrors, List<LiabilityCheckInfo> liabilitiesToVerify, SourceWorkspaceType sourceWorkspaceType)
         {
             // The liability and payment lookups use the "US-" jurisdiction code, while the
             // employee and company lookups use the bare state code. Swapping the two would match

@@ -15,7 +15,10 @@ namespace Syvetix.EFP
         GSC,
         GSCUpload,
         DMF,
-        ADP
+        ADP,
+        Edit,
+        BundleWizard,
+        At_Work_Station
     }
     internal interface IEFPTotaler
     {

@@ -42,7 +42,18 @@ namespace Syvetix.EFP
         /// <summary>
         /// Filing and Payment
         /// </summary>
-        FilingAndPayment = 2
+        FilingAndPayment = 2,
+
+        // The spellings that the wizards pass: FilingOnly and PaymentOnly (012), and Authorized
+        // (013's workstation build of a filing).
+        FilingOnly = Filing,
+        PaymentOnly = Payment,
+        Authorized = Filing,
+
+        // Compared against by totalers, never passed to EFPCore.
+        Original = 3,
+        Submission = 4,
+        Produce = 5
     }
 
 

@@ -83,7 +83,7 @@ namespace Syvetix.EFP
         private static bool IsValidStateEIN(string EIN, string jurisdiction, string stateEINType)
         {
             bool isValid = true;
-            String stateEINRegex = EFPWebService.Client.GetRegExForEIN(jurisdiction, stateEINType);
+            String stateEINRegex = Syvetix.EFP.EFPCommon.EFPWebService.Client.GetRegExForEIN(jurisdiction, stateEINType);
             // When the service returns no pattern for the state and type, every value is accepted.
             if (!string.IsNullOrEmpty(stateEINRegex))
             {
