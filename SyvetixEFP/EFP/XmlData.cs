@@ -234,7 +234,7 @@ namespace Syvetix.EFP
                 {
                     continue;
                 }
-                var row = rows.FirstOrDefault(r => r.Key.SequenceEqual(values));
+                var row = rows.FirstOrDefault(r => Enumerable.SequenceEqual(r.Key, values));
                 if (row.Value == null)
                 {
                     row = new KeyValuePair<string[], Dictionary<string, object>>(values, new Dictionary<string, object>());
