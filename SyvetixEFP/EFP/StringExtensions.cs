@@ -7,12 +7,4 @@ namespace Syvetix.EFP
             return string.IsNullOrWhiteSpace(value);
         }
     }
-
-    public static class EFPValidationTypes
-    {
-        /// <summary>
-        /// The error ID of "no payroll information applies to this filing" (as NewHireValidator reports it).
-        /// </summary>
-        public const int NoPayrollData = 3009;
-    }
 }
