@@ -26,15 +26,22 @@ namespace ServiceStandIn
         public static ServiceHost Open(int port)
         {
             ServiceHost host = new ServiceHost(new StandIn(), new Uri("http://127.0.0.1:" + port + "/"));
-            BasicHttpBinding binding = new BasicHttpBinding(BasicHttpSecurityMode.None);
-            binding.MaxReceivedMessageSize = int.MaxValue;
-            binding.HostNameComparisonMode = HostNameComparisonMode.Exact;
-            host.AddServiceEndpoint(typeof(IUpdateService), binding, "UpdateService.asmx");
+            host.AddServiceEndpoint(typeof(IUpdateService), Binding(), "UpdateService.asmx");
+            host.AddServiceEndpoint(typeof(Syvetix.EFP.EFPCommon.EFPWebServiceSpace.EFPWebService), Binding(), "EFPWebService.svc");
             ServiceDebugBehavior debug = host.Description.Behaviors.Find<ServiceDebugBehavior>();
             debug.HttpHelpPageEnabled = false;
             debug.IncludeExceptionDetailInFaults = true;
             host.Open();
             return host;
+        }
+
+        private static BasicHttpBinding Binding()
+        {
+            BasicHttpBinding binding = new BasicHttpBinding(BasicHttpSecurityMode.None);
+            binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
+            binding.HostNameComparisonMode = HostNameComparisonMode.Exact;
+            return binding;
         }
     }
 

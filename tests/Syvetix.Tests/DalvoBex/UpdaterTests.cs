@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.ServiceModel;
 using Microsoft.Win32;
 using Syvetix.DalvoBex;
 using Syvetix.GSUtils;
@@ -10,47 +9,28 @@ using Xunit;
 namespace Syvetix.Tests.DalvoBex
 {
     /// <summary>
-    /// The update service stand-in on the port that the tests' App.config names, over a catalogue
-    /// that each test writes; the products are registered in the registry that MONO_REGISTRY_PATH
-    /// points at.
+    /// Products are registered in the registry that MONO_REGISTRY_PATH points at; the stand-in
+    /// serves the catalogue that each test writes.
     /// </summary>
-    public class UpdateServiceFixture : IDisposable
+    [Collection("stand-in")]
+    public class UpdaterTests
     {
-        public readonly string Root = Path.Combine(Path.GetTempPath(), "updater-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly ServiceHost host;
+        private readonly StandInFixture service;
 
-        public UpdateServiceFixture()
-        {
-            ServiceStandIn.Program.DataFolder = Path.Combine(Root, "data");
-            Directory.CreateDirectory(Path.Combine(Root, "data", "updates"));
-            host = ServiceStandIn.Program.Open(8732);
-            GeneralProperties.SyvetixRegistryKey.DeleteSubKeyTree("UpdateHistory", false);
-        }
-
-        public void Dispose()
-        {
-            host.Close();
-            Directory.Delete(Root, true);
-        }
-    }
-
-    public class UpdaterTests : IClassFixture<UpdateServiceFixture>
-    {
-        private readonly UpdateServiceFixture service;
-
-        public UpdaterTests(UpdateServiceFixture service)
+        public UpdaterTests(StandInFixture service)
         {
             this.service = service;
+            GeneralProperties.SyvetixRegistryKey.DeleteSubKeyTree("UpdateHistory", false);
         }
 
         // Registers a product folder holding an old file, and a newer package for it.
         private string Product(string registryKey, string updateKey, string file, bool transparent, string kind = "File")
         {
-            string folder = Path.Combine(service.Root, registryKey);
+            string folder = Path.Combine(service.DataFolder, "products", registryKey);
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, file), "old");
             GeneralProperties.SyvetixRegistryKey.CreateSubKey(registryKey).SetValue("InstallPath", folder);
-            string packages = Path.Combine(service.Root, "data", "updates");
+            string packages = Path.Combine(service.DataFolder, "updates");
             Directory.CreateDirectory(Path.Combine(packages, updateKey));
             File.WriteAllText(Path.Combine(packages, updateKey, file), "new");
             File.WriteAllText(Path.Combine(packages, "catalog.xml"), "<Updates><Update Key=\"" + updateKey + "\" File=\"" + file + "\" Kind=\"" + kind + "\" Transparent=\"" + transparent.ToString().ToLower() + "\" /></Updates>");

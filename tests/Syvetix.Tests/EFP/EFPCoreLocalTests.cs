@@ -17,7 +17,7 @@ namespace Syvetix.Tests.EFP
 
         private static byte[] Spec(string name)
         {
-            return File.ReadAllBytes(Path.Combine(data, "specs", name));
+            return File.ReadAllBytes(Path.Combine(data, "StandIn", "specs", name));
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace Syvetix.Tests.EFP
         public void ParameterScriptCollectsValuesAndReportsTheMissingRequiredOne()
         {
             var collector = new SubmissionParameterCollector();
-            var script = File.ReadAllBytes(Path.Combine(data, "scripts", "w2-params.xml"));
+            var script = File.ReadAllBytes(Path.Combine(data, "StandIn", "scripts", "w2-params.xml"));
 
             var parameters = collector.GetSubmissionParameterValues(script, "Filing", provider, "US", "W-2", false);
 

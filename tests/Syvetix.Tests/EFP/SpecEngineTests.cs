@@ -27,7 +27,7 @@ namespace Syvetix.Tests.EFP
         {
             var creator = new EFileCreatorText();
             byte[] detail = null;
-            byte[] file = creator.CreateEFile(File.ReadAllBytes(DataFile(Path.Combine("specs", "w2-text.xml"))), new XmlDataProvider(File.ReadAllBytes(DataFile("w2-data.xml"))), ref detail);
+            byte[] file = creator.CreateEFile(File.ReadAllBytes(DataFile(Path.Combine("StandIn", "specs", "w2-text.xml"))), new XmlDataProvider(File.ReadAllBytes(DataFile("w2-data.xml"))), ref detail);
 
             Assert.Equal(new[] {
                 "RA123456789Acme Tools                    555-123-4567",

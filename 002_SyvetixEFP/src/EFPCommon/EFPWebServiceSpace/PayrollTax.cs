@@ -527,7 +527,6 @@ namespace Syvetix.EFP {
         Other,
         ProductionError,
         FrameworkError,
-        ValidationError = Validation,
         Error,
         Warning,
         UnknownTotal,
@@ -536,7 +535,8 @@ namespace Syvetix.EFP {
         BusinessRule,
         CannotSubmit,
         VALIDATION_FILE,
-        General
+        General,
+        ValidationError = Validation
     }
 
     public enum TotalClassification
