@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Syvetix.StandAloneFiler;
 using Syvetix.Registration;
-using SyveTix = Syvetix;
 using Syvetix.Other;
 
 namespace Syvetix

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -16,6 +18,21 @@ namespace Syvetix.GSUtils
 			{
 				return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(text)));
 			}
+		}
+
+		/// <summary>
+		/// Decompresses a gzip file into outFile (which may be the same file).
+		/// </summary>
+		public static void DeCompRess(string inFile, string outFile)
+		{
+			byte[] plain;
+			using (GZipStream zip = new GZipStream(File.OpenRead(inFile), CompressionMode.Decompress))
+			using (MemoryStream output = new MemoryStream())
+			{
+				zip.CopyTo(output);
+				plain = output.ToArray();
+			}
+			File.WriteAllBytes(outFile, plain);
 		}
 	}
 }

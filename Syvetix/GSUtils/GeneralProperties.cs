@@ -46,6 +46,20 @@ namespace Syvetix.GSUtils
 		public static string GSCCorePath { get { return GetInstallPath("SyvetixCenter"); } }
 		public static string NewFormsLitePath { get { return GetInstallPath("NewFormsLite"); } }
 
+		/// <summary>
+		/// Where the Center keeps each company's filings: the DataPath of its key, else GSDATA in
+		/// its folder.
+		/// </summary>
+		public static string GSCDataDirectory
+		{
+			get
+			{
+				RegistryKey key = SyvetixRegistryKey.OpenSubKey("SyvetixCenter");
+				string path = key == null ? null : key.GetValue("DataPath") as string;
+				return path ?? (GSCCorePath == null ? null : GSCCorePath + @"\GSDATA");
+			}
+		}
+
 		public static string PTOWebPath
 		{
 			get
@@ -91,7 +105,16 @@ namespace Syvetix.GSUtils
 			get
 			{
 				RegistryKey key = SyvetixRegistryKey.OpenSubKey("Theme");
-				return new ThemeInfo { ProductName = (key == null ? null : key.GetValue("ProductName") as string) ?? "Syvetix Center" };
+				Func<string, string> value = name => key == null ? null : key.GetValue(name) as string;
+				return new ThemeInfo
+				{
+					ProductName = value("ProductName") ?? "Syvetix Center",
+					CompanyName = value("CompanyName") ?? "Syvetix Software",
+					SupportName = value("SupportName") ?? "Syvetix Software support",
+					SupportContact = value("SupportContact"),
+					ThumbnailLocation = value("ThumbnailLocation"),
+					BackgroundImage = value("BackgroundImage")
+				};
 			}
 		}
 

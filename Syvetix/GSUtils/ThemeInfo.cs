@@ -6,5 +6,12 @@ namespace Syvetix.GSUtils
 	public class ThemeInfo
 	{
 		public string ProductName { get; set; }
+		public string CompanyName { get; set; }
+		public string SupportName { get; set; }
+		public string SupportContact { get; set; }
+		/// <summary>The image shown in the wizards' corner; null or empty for none.</summary>
+		public string ThumbnailLocation { get; set; }
+		/// <summary>The image behind the wizards' top bar; null or empty for none.</summary>
+		public string BackgroundImage { get; set; }
 	}
 }

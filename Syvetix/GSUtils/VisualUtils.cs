@@ -8,5 +8,10 @@ namespace Syvetix.GSUtils
 		{
 			MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
+
+		public static void ShowInfo(string message, string title)
+		{
+			MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+		}
 	}
 }

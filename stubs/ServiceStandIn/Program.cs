@@ -28,6 +28,7 @@ namespace ServiceStandIn
             ServiceHost host = new ServiceHost(new StandIn(), new Uri("http://127.0.0.1:" + port + "/"));
             host.AddServiceEndpoint(typeof(IUpdateService), Binding(), "UpdateService.asmx");
             host.AddServiceEndpoint(typeof(Syvetix.EFP.EFPCommon.EFPWebServiceSpace.EFPWebService), Binding(), "EFPWebService.svc");
+            host.AddServiceEndpoint(typeof(IPeldaRel), Binding(), "PeldaRel.asmx");
             ServiceDebugBehavior debug = host.Description.Behaviors.Find<ServiceDebugBehavior>();
             debug.HttpHelpPageEnabled = false;
             debug.IncludeExceptionDetailInFaults = true;

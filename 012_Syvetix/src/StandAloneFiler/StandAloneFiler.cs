@@ -28,7 +28,7 @@ namespace Syvetix.StandAloneFiler
 	{
 		#region Fields (5) 
 
-		private static com.syvetix.www.PeldaRel _peldaRel = null;
+		private static com.syvetix.www2.PeldaRel _peldaRel = null;
 		private Syvetix.WizardControl.WizardControl wizardControl;
 		private StandAloneFilerFactory standAloneFactory;
 		private StandAloneFilerWizardState standAloneWizardState;
@@ -91,13 +91,13 @@ namespace Syvetix.StandAloneFiler
 			}
 		}
 
-		public static Syvetix.StandAloneFiler.com.syvetix.www.PeldaRel peldaRel
+		public static Syvetix.StandAloneFiler.com.syvetix.www2.PeldaRel peldaRel
 		{
 			get
 			{
 				if (_peldaRel == null)
 				{
-					_peldaRel = new com.syvetix.www.PeldaRel();
+					_peldaRel = new com.syvetix.www2.PeldaRel();
 
 				}
 				return _peldaRel;
@@ -203,7 +203,7 @@ namespace Syvetix.StandAloneFiler
 
 		private static void InitPeldaRel()
 		{
-			_peldaRel = new com.syvetix.www.PeldaRel();
+			_peldaRel = new com.syvetix.www2.PeldaRel();
 		}
 
 		/// <summary>
@@ -353,11 +353,11 @@ namespace Syvetix.StandAloneFiler
 			}
 			standAloneWizardState.FromForm = false;
 			standAloneWizardState.NewWizard = false;
-			Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS[] filteredSpecGroups = GetFilteredSpecGroups(inputXML, userSelected, ri.ParentCompanyID);
+			Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS[] filteredSpecGroups = GetFilteredSpecGroups(inputXML, userSelected, ri.ParentCompanyID);
 			ArrayList fis = new ArrayList();
 			if (filteredSpecGroups != null)
 			{
-				foreach (Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS sg in filteredSpecGroups)
+				foreach (Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS sg in filteredSpecGroups)
 				{
 					if (sg != null)
 					{
@@ -600,9 +600,9 @@ namespace Syvetix.StandAloneFiler
 			}
 			try
 			{
-				Syvetix.StandAloneFiler.com.syvetix.www.SpecInfoWS assm = new com.syvetix.www.SpecInfoWS();
+				Syvetix.StandAloneFiler.com.syvetix.www2.SpecInfoWS assm = new com.syvetix.www2.SpecInfoWS();
 				assm.SpecID = specID;
-				Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS[] fgroups = peldaRel.GetSpecGroups("YOUR-SERVICE-KEY", new Syvetix.StandAloneFiler.com.syvetix.www.SpecInfoWS[] { assm });
+				Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS[] fgroups = peldaRel.GetSpecGroups("YOUR-SERVICE-KEY", new Syvetix.StandAloneFiler.com.syvetix.www2.SpecInfoWS[] { assm });
 				fi.SpecGroup = (fgroups != null && fgroups.Length > 0) ? new SpecGroup(fgroups[0]) : null;
 
 
@@ -635,13 +635,13 @@ namespace Syvetix.StandAloneFiler
 			{
 				throw new UserFriendlyException("The file specified to does not exist.  Unable to rebuild data.");
 			}
-			Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS[] filteredSpecGroups = GetFilteredSpecGroups(file, null, regInfo.ParentCompanyID);
+			Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS[] filteredSpecGroups = GetFilteredSpecGroups(file, null, regInfo.ParentCompanyID);
 			FilingInfo origFi = new FilingInfo();
 			FillFromXML(file, origFi);
 			ArrayList fis = new ArrayList();
 			if (filteredSpecGroups != null)
 			{
-				foreach (Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS sg in filteredSpecGroups)
+				foreach (Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS sg in filteredSpecGroups)
 				{
 					if (sg != null)
 					{
@@ -709,13 +709,13 @@ namespace Syvetix.StandAloneFiler
 			{
 				throw new UserFriendlyException("The file specified to does not exist.  Unable to rebuild data.");
 			}
-			Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS[] filteredSpecGroups = GetFilteredSpecGroups(file, null, regInfo.ParentCompanyID);
+			Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS[] filteredSpecGroups = GetFilteredSpecGroups(file, null, regInfo.ParentCompanyID);
 			FilingInfo origFi = new FilingInfo();
 			FillFromXML(file, origFi);
 			ArrayList fis = new ArrayList();
 			if (filteredSpecGroups != null)
 			{
-				foreach (Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS sg in filteredSpecGroups)
+				foreach (Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS sg in filteredSpecGroups)
 				{
 					if (sg != null)
 					{
@@ -1190,12 +1190,12 @@ namespace Syvetix.StandAloneFiler
 			}
 		}
 
-		private static Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS[]
+		private static Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS[]
 			GetFilteredSpecGroups(string inputXML, SelectedReports userSelected, int companyID)
 		{
 			SpecGroupFilters fp = GetSpecGroupFilters(inputXML, userSelected);
 			// Get the authorized SpecInfos
-			Syvetix.StandAloneFiler.com.syvetix.www.SpecInfoWS[] sinfos = null;
+			Syvetix.StandAloneFiler.com.syvetix.www2.SpecInfoWS[] sinfos = null;
 			try
 			{
 				sinfos = peldaRel.GetAuthorizedSpecInfos("YOUR-SERVICE-KEY", companyID.ToString());
@@ -1211,7 +1211,7 @@ namespace Syvetix.StandAloneFiler
 			{
 				for (int i = 0; i < alsi.Count; i++)
 				{
-					Syvetix.StandAloneFiler.com.syvetix.www.SpecInfoWS si = (Syvetix.StandAloneFiler.com.syvetix.www.SpecInfoWS)alsi[i];
+					Syvetix.StandAloneFiler.com.syvetix.www2.SpecInfoWS si = (Syvetix.StandAloneFiler.com.syvetix.www2.SpecInfoWS)alsi[i];
 					if (si.SubType != null &&
 						si.SubType.ToUpper().IndexOf("FROM FORM") != -1 &&
 						si.TaxType != null && string.Compare(si.TaxType, "94x", true) != 0)
@@ -1255,7 +1255,7 @@ namespace Syvetix.StandAloneFiler
 			}
 
 			// Get the SpecGroups from the authorized SpecInfos
-			Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS[] retVal = null;
+			Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS[] retVal = null;
 			try
 			{
 				int rangeSize = 25;
@@ -1264,13 +1264,13 @@ namespace Syvetix.StandAloneFiler
 				for (int i = 0; (i * rangeSize) < alsi.Count; i++)
 				{
 					rangeValues = alsi.GetRange(i * rangeSize, ((alsi.Count - (rangeSize * (i + 1))) > 0) ? rangeSize : (alsi.Count - (rangeSize * i)));
-					retVal = peldaRel.GetSpecGroups("YOUR-SERVICE-KEY", (Syvetix.StandAloneFiler.com.syvetix.www.SpecInfoWS[])rangeValues.ToArray(typeof(Syvetix.StandAloneFiler.com.syvetix.www.SpecInfoWS)));
+					retVal = peldaRel.GetSpecGroups("YOUR-SERVICE-KEY", (Syvetix.StandAloneFiler.com.syvetix.www2.SpecInfoWS[])rangeValues.ToArray(typeof(Syvetix.StandAloneFiler.com.syvetix.www2.SpecInfoWS)));
 					if (retVal != null && retVal.Length > 0)
 					{
 						finalResults.AddRange(retVal);
 					}
 				}
-				retVal = (Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS[])finalResults.ToArray(typeof(Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS));
+				retVal = (Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS[])finalResults.ToArray(typeof(Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS));
 			}
 			catch (Exception ex)
 			{
@@ -1281,7 +1281,7 @@ namespace Syvetix.StandAloneFiler
 			{
 				return null;
 			}
-			List<Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS> finalList = new List<Syvetix.StandAloneFiler.com.syvetix.www.SpecGroupWS>();
+			List<Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS> finalList = new List<Syvetix.StandAloneFiler.com.syvetix.www2.SpecGroupWS>();
 			for (int i = retVal.Length - 1; i >= 0; i--)
 			{
 				if (userSelected != null && retVal[i].JurisdictionAbbr.Length > 5)

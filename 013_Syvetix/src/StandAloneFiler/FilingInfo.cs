@@ -6,7 +6,7 @@ using System.Collections;
 
 using Microsoft.Win32;
 
-using Syvetix.StandAloneFiler.com.syvetix.www;
+using Syvetix.StandAloneFiler.com.syvetix.www2;
 using Syvetix.GSUtils;
 using Syvetix.Registration;
 

@@ -1,0 +1,20 @@
+// Namespaces that files of 012 and 013 name in using lines; they hold no types.
+namespace Syvetix.IntDll
+{
+}
+
+namespace Syvetix.Other
+{
+}
+
+namespace Syvetix.Reports
+{
+}
+
+namespace Syvetix.StandAloneFiler.Reports
+{
+}
+
+namespace Syvetix.Submitter
+{
+}
