@@ -86,13 +86,13 @@ namespace Syvetix.WizardControl
 			bottomLine.Height = 1;
 			navigation.Dock = DockStyle.Bottom;
 			navigation.Height = 44;
-			navigation.Resize += delegate { RefreshButtons(); };
 
 			SetupButton(bBack, "< &Back", WizardButton.Back, delegate { GoBack(); });
 			SetupButton(bNext, "&Next >", WizardButton.Next, delegate { GoNext(WizardButton.Next); });
 			SetupButton(bFinish, "&Finish", WizardButton.Finish, delegate { Finish(); });
 			SetupButton(bCancel, "Cancel", WizardButton.Cancel, delegate { Cancel(); });
 			SetupButton(bHelp, "&Help", WizardButton.Help, delegate { ShowHelp(); });
+			navigation.Layout += delegate { RefreshButtons(); };
 
 			// Docking runs from the last control added to the first, so the content fills what
 			// the bars leave.
@@ -576,7 +576,6 @@ namespace Syvetix.WizardControl
 			button.Text = text;
 			button.Tag = kind;
 			button.Size = new Size(80, 25);
-			button.Anchor = kind == WizardButton.Help ? AnchorStyles.Top | AnchorStyles.Left : AnchorStyles.Top | AnchorStyles.Right;
 			button.Click += click;
 			navigation.Controls.Add(button);
 		}

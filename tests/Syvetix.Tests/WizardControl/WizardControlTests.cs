@@ -71,5 +71,27 @@ namespace Syvetix.Tests.WizardControl
                 Assert.Equal(WizardButton.Next, quits.Single());
             }
         }
+
+        [Fact]
+        public void TheVisibleButtonsLieInsideTheControlAsTheFormSizesIt()
+        {
+            var wizard = new Syvetix.WizardControl.WizardControl { Dock = DockStyle.Fill, HelpAvailable = true };
+            wizard.DefaultDisplayButtons = new[] { WizardButton.Back, WizardButton.Next, WizardButton.Help };
+            using (var form = new Form { AutoScaleBaseSize = new System.Drawing.Size(5, 13), ClientSize = new System.Drawing.Size(542, 386) })
+            {
+                form.Controls.Add(wizard);
+                wizard.Init(new TwoPages(new TestState()));
+                form.Show();
+                Application.DoEvents();
+                foreach (var size in new[] { form.ClientSize, new System.Drawing.Size(900, 500) })
+                {
+                    form.ClientSize = size;
+                    Application.DoEvents();
+                    var buttons = wizard.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().Where(b => b.Visible).ToList();
+                    Assert.Equal(3, buttons.Count);
+                    Assert.All(buttons, b => Assert.True(wizard.ClientRectangle.Contains(wizard.RectangleToClient(b.RectangleToScreen(b.ClientRectangle))), b.Text + " " + b.Bounds));
+                }
+            }
+        }
     }
 }
