@@ -18,3 +18,11 @@ namespace Syvetix.StandAloneFiler.Reports
 namespace Syvetix.Submitter
 {
 }
+
+namespace Syvetix.GridCommon
+{
+}
+
+namespace Syvetix.EFP.DeadlineCalculator
+{
+}

@@ -34,5 +34,33 @@ namespace Syvetix.GSUtils
 			}
 			File.WriteAllBytes(outFile, plain);
 		}
+
+		/// <summary>
+		/// A file's contents gzip-compressed, as DeCompRess reads them.
+		/// </summary>
+		public static byte[] CompressFileToBytes(string file)
+		{
+			using (MemoryStream output = new MemoryStream())
+			{
+				using (GZipStream zip = new GZipStream(output, CompressionMode.Compress))
+				{
+					byte[] plain = File.ReadAllBytes(file);
+					zip.Write(plain, 0, plain.Length);
+				}
+				return output.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// Writes a zip archive that holds the file (the archive takes no password).
+		/// </summary>
+		public static void ZipFile(string file, string zipFile, string password)
+		{
+			File.Delete(zipFile);
+			using (ZipArchive zip = System.IO.Compression.ZipFile.Open(zipFile, ZipArchiveMode.Create))
+			{
+				zip.CreateEntryFromFile(file, Path.GetFileName(file));
+			}
+		}
 	}
 }

@@ -65,6 +65,17 @@ namespace Syvetix.StandAloneFiler
 			{
 				FilingInfo.ErrorCount = FilingInfo.Errors == null ? 0 : FilingInfo.Errors.Messages.Values.Cast<ArrayList>().Sum(m => m.Count);
 			}
+			// A creator that counts no employees itself (the native engine) leaves them in its totals.
+			if (FilingInfo.TotalEmployees == 0 && FilingInfo.GetTotalsFile() != null)
+			{
+				foreach (string total in (ArrayList)FilingInfo.Totals["Overall"] ?? new ArrayList())
+				{
+					if (total.StartsWith("Total Employees~"))
+					{
+						FilingInfo.TotalEmployees = (int)decimal.Parse(total.Substring("Total Employees~".Length), System.Globalization.CultureInfo.InvariantCulture);
+					}
+				}
+			}
 		}
 
 		/// <summary>

@@ -45,6 +45,11 @@ namespace Syvetix.StandAloneFiler
 		public string TaxType;
 		public string SubType;
 		public string JurisdictionAbbr;
+		public string Instructions1;
+		public string Instructions2;
+		public string Instructions3;
+		public string Instructions4;
+		public string Instructions5;
 
 		public EFileOption(EFileOptionWS option)
 		{
@@ -54,6 +59,11 @@ namespace Syvetix.StandAloneFiler
 			TaxType = option.TaxType;
 			SubType = option.SubType;
 			JurisdictionAbbr = option.JurisdictionAbbr;
+			Instructions1 = option.Instructions1;
+			Instructions2 = option.Instructions2;
+			Instructions3 = option.Instructions3;
+			Instructions4 = option.Instructions4;
+			Instructions5 = option.Instructions5;
 		}
 	}
 

@@ -29,15 +29,7 @@ namespace Syvetix.StandAloneFiler
 			this.MaximizeBox = false;
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Submission Wizard - " + fi.Name;
-			// SubmitterWizardFactory (013) picks the submitter that supports the filing. Until the
-			// submitters and their pages join the build it is found by name, and without it a
-			// filing can't be submitted from this window.
-			Type factory = typeof(SubmitterWizard).Assembly.GetType("Syvetix.StandAloneFiler.SubmitterWizardFactory");
-			if (factory == null)
-			{
-				throw new UserFriendlyException("Submitting a filing is not part of this build yet.");
-			}
-			this.wizardControl.Init((Syvetix.WizardControl.WizardFactories.IWizardFactory)Activator.CreateInstance(factory, fi, ri));
+			this.wizardControl.Init(new SubmitterWizardFactory(fi, ri));
 		}
 
 		public void LookLikeDynamics2013()

@@ -1,10 +1,16 @@
 // Stand-in for the maker's tax service (SOAP binding PeldaRelSoap), which can't be had. It answers
 // the operations that the suite calls from data/peldarel/specs.xml: the specs each company
 // (parent company ID) may file, the spec groups that bundle them with their internet and media
-// options, and the companies' advanced passwords. SSN verification is a paid service: it is
-// refused unless a test's own call sets SSNVerificationPermitted.
+// options, and the companies' advanced passwords; the agencies' instructions, deadlines and
+// automatic upload data (web pages and their inputs, SUTA upload scripts in peldarel/autospecs/).
+// Uploaded submissions are kept in peldarel/submissions/<EFileID>/ (submission.xml and the file),
+// mail in peldarel/mail/. SSN verification is a paid service: it is refused unless a test's own
+// call sets SSNVerificationPermitted.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.ServiceModel;
 using System.Xml.Linq;
@@ -34,6 +40,43 @@ namespace ServiceStandIn
         [OperationContract(Action = StandIn.PeldaRelNs + "RequestSSNVerificationPermission")]
         [XmlSerializerFormat]
         bool RequestSSNVerificationPermission(string webKey, int parentCompanyID);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetEFileURLinfo")]
+        [XmlSerializerFormat]
+        AutoSubURL[] GetEFileURLinfo(string key, int specID);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetNewHireInstructionsFromAbbrev")]
+        [XmlSerializerFormat]
+        NHInstructions[] GetNewHireInstructionsFromAbbrev(string key, string jurisdictionAbbr);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetEfileDeadline")]
+        [XmlSerializerFormat]
+        DateTime GetEfileDeadline(string key, DateTime reportingDate, string jurisdictionAbbr, string taxType, string subType);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "UploadSubmission")]
+        [XmlSerializerFormat]
+        int UploadSubmission(string key, bool sendTest, int companyID, string companyName, DateTime reportingPeriod, string taxType, string subType,
+            string contactName, string contactEmail, string contactPhone, byte[] returnFile, string themeCompanyName, string themeSupportName, out string returnError);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "CancelSubsmission")]
+        [XmlSerializerFormat]
+        bool CancelSubsmission(string key, string eFileID);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetGenericEFileStatus")]
+        [XmlSerializerFormat]
+        bool GetGenericEFileStatus(string eFileID, out string[] fieldNames, out string[] fieldValues);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetSutaAutoSpec")]
+        [XmlSerializerFormat]
+        byte[] GetSutaAutoSpec(string key, int specID);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetAtlasFilingOrPaymentInstructions")]
+        [XmlSerializerFormat]
+        string GetAtlasFilingOrPaymentInstructions(string key, string atlasID, string submissionType);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "Send")]
+        [XmlSerializerFormat]
+        void Send(string key, bool isHtml, string from, string to, string cc, string bcc, string subject, string body);
     }
 
     public partial class StandIn : IPeldaRel
@@ -68,7 +111,11 @@ namespace ServiceStandIn
                 SpecID = (int)option.Attribute("SpecID"),
                 Format = (string)option.Attribute("Format"),
                 Description = (string)option.Attribute("Description"),
-                Instructions = (string)option.Attribute("Instructions"),
+                Instructions1 = (string)option.Attribute("Instructions1"),
+                Instructions2 = (string)option.Attribute("Instructions2"),
+                Instructions3 = (string)option.Attribute("Instructions3"),
+                Instructions4 = (string)option.Attribute("Instructions4"),
+                Instructions5 = (string)option.Attribute("Instructions5"),
                 AgencyName = (string)option.Attribute("AgencyName"),
                 AgencyAddress = (string)option.Attribute("AgencyAddress"),
                 TaxType = (string)group.Attribute("TaxType"),
@@ -125,6 +172,129 @@ namespace ServiceStandIn
         public bool RequestSSNVerificationPermission(string webKey, int parentCompanyID)
         {
             return SSNVerificationPermitted;
+        }
+
+        public AutoSubURL[] GetEFileURLinfo(string key, int specID)
+        {
+            return Specs.Elements("EFileURL").Where(u => (int)u.Attribute("SpecID") == specID).Select(u => new AutoSubURL
+            {
+                URL = (string)u.Attribute("URL"),
+                inputs = u.Elements("Input").Select(i => new AutoSubURLinput
+                {
+                    inputName = (string)i.Attribute("inputName"),
+                    inputType = (string)i.Attribute("inputType"),
+                    NiceName = (string)i.Attribute("NiceName")
+                }).ToArray()
+            }).ToArray();
+        }
+
+        public NHInstructions[] GetNewHireInstructionsFromAbbrev(string key, string jurisdictionAbbr)
+        {
+            return Specs.Elements("NewHireInstructions").Where(n => (string)n.Attribute("JurisdictionAbbr") == jurisdictionAbbr)
+                .Select(n => new NHInstructions { ID = (int)n.Attribute("ID"), Instr1 = (string)n.Attribute("Instr1") }).ToArray();
+        }
+
+        /// <summary>
+        /// A return is due by the end of the month after its reporting date.
+        /// </summary>
+        public DateTime GetEfileDeadline(string key, DateTime reportingDate, string jurisdictionAbbr, string taxType, string subType)
+        {
+            DateTime next = reportingDate.AddMonths(1);
+            return new DateTime(next.Year, next.Month, DateTime.DaysInMonth(next.Year, next.Month));
+        }
+
+        private static string UploadsFolder
+        {
+            get { return Path.Combine(Program.DataFolder, "peldarel", "submissions"); }
+        }
+
+        public int UploadSubmission(string key, bool sendTest, int companyID, string companyName, DateTime reportingPeriod, string taxType, string subType,
+            string contactName, string contactEmail, string contactPhone, byte[] returnFile, string themeCompanyName, string themeSupportName, out string returnError)
+        {
+            lock (this)
+            {
+                returnError = null;
+                Directory.CreateDirectory(UploadsFolder);
+                int id = Directory.GetDirectories(UploadsFolder).Length + 1;
+                string folder = Path.Combine(UploadsFolder, id.ToString());
+                Directory.CreateDirectory(folder);
+                using (GZipStream zip = new GZipStream(new MemoryStream(returnFile), CompressionMode.Decompress))
+                using (FileStream file = File.Create(Path.Combine(folder, "return.txt")))
+                {
+                    zip.CopyTo(file);
+                }
+                new XElement("Submission",
+                    new XAttribute("EFileID", id), new XAttribute("Test", sendTest), new XAttribute("CompanyID", companyID),
+                    new XAttribute("CompanyName", companyName ?? ""), new XAttribute("ReportingPeriod", reportingPeriod.ToString("yyyy-MM-dd")),
+                    new XAttribute("TaxType", taxType ?? ""), new XAttribute("SubType", subType ?? ""), new XAttribute("ContactName", contactName ?? ""),
+                    new XAttribute("ContactEmail", contactEmail ?? ""), new XAttribute("ContactPhone", contactPhone ?? ""),
+                    new XAttribute("TransmittedTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture)),
+                    new XAttribute("Status", sendTest ? "Test Received" : "Received"), new XAttribute("ErrorString", ""))
+                    .Save(Path.Combine(folder, "submission.xml"));
+                return id;
+            }
+        }
+
+        private static XElement Submission(string eFileID, out string file)
+        {
+            int id;
+            file = int.TryParse(eFileID, out id) ? Path.Combine(UploadsFolder, id.ToString(), "submission.xml") : null;
+            return file != null && File.Exists(file) ? XElement.Load(file) : null;
+        }
+
+        /// <summary>
+        /// A submission is cancelled while the service has not sent it on (Received).
+        /// </summary>
+        public bool CancelSubsmission(string key, string eFileID)
+        {
+            string file;
+            XElement submission = Submission(eFileID, out file);
+            if (submission == null || !((string)submission.Attribute("Status")).EndsWith("Received"))
+            {
+                return false;
+            }
+            submission.SetAttributeValue("Status", "Cancelled");
+            submission.Save(file);
+            return true;
+        }
+
+        public bool GetGenericEFileStatus(string eFileID, out string[] fieldNames, out string[] fieldValues)
+        {
+            string file;
+            XElement submission = Submission(eFileID, out file);
+            string[] names = { "EFileID", "CompanyName", "Status", "TransmittedTime", "AcknowledgedTime", "GTXKey", "ErrorString" };
+            fieldNames = submission == null ? new string[0] : names;
+            fieldValues = submission == null ? new string[0] : names.Select(n => (string)submission.Attribute(n) ?? "").ToArray();
+            return submission != null;
+        }
+
+        public byte[] GetSutaAutoSpec(string key, int specID)
+        {
+            string file = Path.Combine(Program.DataFolder, "peldarel", "autospecs", specID + ".xml");
+            if (!File.Exists(file))
+            {
+                throw new FaultException("There is no automatic upload script for spec " + specID + ".");
+            }
+            return File.ReadAllBytes(file);
+        }
+
+        /// <summary>
+        /// The instructions of the atlas filing (a submission type with "Filing" in it) or payment.
+        /// </summary>
+        public string GetAtlasFilingOrPaymentInstructions(string key, string atlasID, string submissionType)
+        {
+            string kind = (submissionType ?? "").ToLower().Contains("filing") ? "Filing" : "Payment";
+            XElement atlas = XElement.Load(Path.Combine(Program.DataFolder, "efp", "atlas.xml")).Elements(kind)
+                .FirstOrDefault(a => (string)a.Attribute("AtlasID") == atlasID);
+            return atlas == null ? null : (string)atlas.Attribute("Instructions");
+        }
+
+        public void Send(string key, bool isHtml, string from, string to, string cc, string bcc, string subject, string body)
+        {
+            string folder = Path.Combine(Program.DataFolder, "peldarel", "mail");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + Guid.NewGuid().ToString("N") + (isHtml ? ".html" : ".txt")),
+                "From: " + from + "\r\nTo: " + to + "\r\nCc: " + cc + "\r\nBcc: " + bcc + "\r\nSubject: " + subject + "\r\n\r\n" + body);
         }
     }
 }

@@ -134,7 +134,7 @@ namespace Syvetix.StandAloneFiler
 					break;
 				case "LOGININFORMATION":
 				case "LOGININFOSUTA":
-					wp=new Syvetix.WizardPages.VerifyContactInfo();
+					wp=new Syvetix.Submitter.CommonPages.VerifyContactInfo();
 					break;
 				case "VIEWFILINGINFO":
 					//1. Build list of distinct formats
@@ -216,7 +216,7 @@ namespace Syvetix.StandAloneFiler
 					}
 				}
 				//All parameters are already known: treat as a regular automatic.
-				return new Syvetix.WizardPages.VerifyContactInfo();
+				return new Syvetix.Submitter.CommonPages.VerifyContactInfo();
 			}
 			return new Syvetix.WizardPages.Instructions();
 		}
@@ -229,7 +229,7 @@ namespace Syvetix.StandAloneFiler
 		/// </summary>
 		private bool GetSutaParameters() {
 			InternetSubmitterWizardState ws=(InternetSubmitterWizardState)wizardState;			
-			com.syvetix.www.PeldaRel gss=new Syvetix.StandAloneFiler.com.syvetix.www.PeldaRel();
+			com.syvetix.www2.PeldaRel gss=new Syvetix.StandAloneFiler.com.syvetix.www2.PeldaRel();
 			// This uses EFileOptions[0], not the selected option; an empty option array throws
 			// here.
 			byte[] b=gss.GetSutaAutoSpec("YOUR-SERVICE-PASSWORD",ws.FilingInfo.EFileOptions[0].SpecID);
@@ -315,8 +315,8 @@ namespace Syvetix.StandAloneFiler
 		public string EFileID;
 		//these values are NH specific.
 		public Hashtable NhInputValues;
-		public Syvetix.InternetFilers.com.syvetix.www.AutoSubURL[] NhURLs;
-		public Syvetix.InternetFilers.com.syvetix.www.NHInstructions NhInstructions;
+		public Syvetix.StandAloneFiler.com.syvetix.www2.AutoSubURL[] NhURLs;
+		public Syvetix.StandAloneFiler.com.syvetix.www2.NHInstructions NhInstructions;
 		//These values are web automater specific.
 		public Hashtable WebAutomaterParams;
 		/// <summary>

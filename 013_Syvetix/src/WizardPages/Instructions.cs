@@ -177,7 +177,7 @@ namespace Syvetix.WizardPages
                 // PeldaRel, and a generic paragraph naming the jurisdiction is shown.
                 if (wbHtmlInstructions.DocumentText.StartsWith("<HTML></HTML>"))
                 {
-                    var e = new Syvetix.StandAloneFiler.com.syvetix.www.PeldaRel();
+                    var e = new Syvetix.StandAloneFiler.com.syvetix.www2.PeldaRel();
                     e.Send(
                         "YOUR_SERVICE_KEY",
                         false,

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
-using Syvetix.StandAloneFiler.com.syvetix.www;
+using Syvetix.StandAloneFiler.com.syvetix.www2;
 using Syvetix.EFP.Common;
 using Syvetix.EFP.DeadlineCalculator;
 using Syvetix.GSUtils;
@@ -106,7 +106,7 @@ namespace Syvetix.WizardPages
 				}
 			}
 
-			DisplayButtons = new WizardControl.WizardButton[] { WizardControl.WizardButton.Finish };
+			DisplayButtons = new Syvetix.WizardControl.WizardButton[] { Syvetix.WizardControl.WizardButton.Finish };
 		}
 
 		/// <summary>

@@ -10,7 +10,7 @@ using Microsoft.Win32;
 
 using Syvetix.WizardControl;
 using Syvetix.InternetFilers;
-using Syvetix.InternetFilers.com.syvetix.www;
+using Syvetix.StandAloneFiler.com.syvetix.www2;
 using Syvetix.StandAloneFiler;
 using Syvetix.GSUtils;
 

@@ -108,12 +108,16 @@ namespace Syvetix.Tests.StandAloneFiler
         }
 
         [Fact]
-        public void AFilingThatNoCreatorClaimsCannotBeBuilt()
+        public void EachFilingIsBuiltByTheCreatorThatClaimsItAndA94xByNone()
         {
-            Assert.True(new EFPCreator().ClaimResponsibility(Filing("LocalW2", "Quarterly", "US-PA-Berkheimer")));
+            var local = Filing("LocalW2", "Quarterly", "US-PA-Berkheimer");
             var suta = Filing("Suta", "Quarterly", "NY");
+            Assert.True(new EFPCreator().ClaimResponsibility(local));
+            Assert.False(new intDLLCreator().ClaimResponsibility(local));
             Assert.False(new EFPCreator().ClaimResponsibility(suta));
-            var unclaimed = Assert.Throws<UserFriendlyException>(() => new FileBuilder(suta).Build(null));
+            Assert.True(new intDLLCreator().ClaimResponsibility(suta));
+            Assert.False(new intDLLCreator().ClaimResponsibility(Filing("CanadaWageReporting", "Annual", "CAN")));
+            var unclaimed = Assert.Throws<UserFriendlyException>(() => new FileBuilder(Filing(" 94x ", "Quarterly", "US")).Build(null));
             Assert.Contains("No module", unclaimed.Message);
         }
     }

@@ -103,6 +103,99 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
             return ((bool)(results[0]));
         }
         
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetEFileURLinfo", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public AutoSubURL[] GetEFileURLinfo(string key, int specID) {
+            object[] results = this.Invoke("GetEFileURLinfo", new object[] {
+                        key,
+                        specID});
+            return ((AutoSubURL[])(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetNewHireInstructionsFromAbbrev", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public NHInstructions[] GetNewHireInstructionsFromAbbrev(string key, string jurisdictionAbbr) {
+            object[] results = this.Invoke("GetNewHireInstructionsFromAbbrev", new object[] {
+                        key,
+                        jurisdictionAbbr});
+            return ((NHInstructions[])(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetEfileDeadline", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public System.DateTime GetEfileDeadline(string key, System.DateTime reportingDate, string jurisdictionAbbr, string taxType, string subType) {
+            object[] results = this.Invoke("GetEfileDeadline", new object[] {
+                        key,
+                        reportingDate,
+                        jurisdictionAbbr,
+                        taxType,
+                        subType});
+            return ((System.DateTime)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/UploadSubmission", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public int UploadSubmission(string key, bool sendTest, int companyID, string companyName, System.DateTime reportingPeriod, string taxType, string subType, string contactName, string contactEmail, string contactPhone, byte[] returnFile, string themeCompanyName, string themeSupportName, out string returnError) {
+            object[] results = this.Invoke("UploadSubmission", new object[] {
+                        key,
+                        sendTest,
+                        companyID,
+                        companyName,
+                        reportingPeriod,
+                        taxType,
+                        subType,
+                        contactName,
+                        contactEmail,
+                        contactPhone,
+                        returnFile,
+                        themeCompanyName,
+                        themeSupportName});
+            returnError = ((string)(results[1]));
+            return ((int)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/CancelSubsmission", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public bool CancelSubsmission(string key, string eFileID) {
+            object[] results = this.Invoke("CancelSubsmission", new object[] {
+                        key,
+                        eFileID});
+            return ((bool)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetGenericEFileStatus", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public bool GetGenericEFileStatus(string eFileID, out string[] fieldNames, out string[] fieldValues) {
+            object[] results = this.Invoke("GetGenericEFileStatus", new object[] {
+                        eFileID});
+            fieldNames = ((string[])(results[1]));
+            fieldValues = ((string[])(results[2]));
+            return ((bool)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetSutaAutoSpec", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public byte[] GetSutaAutoSpec(string key, int specID) {
+            object[] results = this.Invoke("GetSutaAutoSpec", new object[] {
+                        key,
+                        specID});
+            return ((byte[])(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetAtlasFilingOrPaymentInstructions", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetAtlasFilingOrPaymentInstructions(string key, string atlasID, string submissionType) {
+            object[] results = this.Invoke("GetAtlasFilingOrPaymentInstructions", new object[] {
+                        key,
+                        atlasID,
+                        submissionType});
+            return ((string)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/Send", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void Send(string key, bool isHtml, string from, string to, string cc, string bcc, string subject, string body) {
+            this.Invoke("Send", new object[] {
+                        key,
+                        isHtml,
+                        from,
+                        to,
+                        cc,
+                        bcc,
+                        subject,
+                        body});
+        }
     }
     
     /// <summary>A spec that a company may file with: its id, tax type, sub type and jurisdiction.</summary>
@@ -138,7 +231,11 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
         public string TaxType;
         public string SubType;
         public string JurisdictionAbbr;
-        public string Instructions;
+        public string Instructions1;
+        public string Instructions2;
+        public string Instructions3;
+        public string Instructions4;
+        public string Instructions5;
         public string AgencyName;
         public string AgencyAddress;
     }
@@ -171,6 +268,48 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.payrollvendor.example/webservices/taxservice/")]
     public partial class SpecField {
+    }
+    
+    /// <summary>A page of an agency's website that the automatic upload fills, with its inputs.</summary>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.payrollvendor.example/webservices/taxservice/")]
+    public partial class AutoSubURL {
+        public string URL;
+        public AutoSubURLinput[] inputs;
+    }
+    
+    /// <summary>An input of an agency's web page: its form name, its kind (FILE, FEIN, LOGINID...) and the name shown to the user.</summary>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.payrollvendor.example/webservices/taxservice/")]
+    public partial class AutoSubURLinput {
+        public string inputName;
+        public string inputType;
+        public string NiceName;
+    }
+    
+    /// <summary>A new-hire agency's instructions; Instr1 is the address of its registration page.</summary>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.payrollvendor.example/webservices/taxservice/")]
+    public partial class NHInstructions {
+        public int ID;
+        public string Instr1;
+    }
+    
+    /// <summary>What is uploaded with a submission.</summary>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.payrollvendor.example/webservices/taxservice/")]
+    public partial class EFileInfo {
+        public bool SendTest;
+        public int CompanyID;
+        public string CompanyName;
+        public System.DateTime ReportingPeriod;
+        public string TaxType;
+        public string SubType;
+        public string ContactName;
+        public string ContactEmail;
+        public string ContactPhone;
+        public byte[] ReturnFile;
+        public string EFileID;
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.17929")]
