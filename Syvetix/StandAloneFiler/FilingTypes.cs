@@ -50,6 +50,7 @@ namespace Syvetix.StandAloneFiler
 		public string Instructions3;
 		public string Instructions4;
 		public string Instructions5;
+		public AgencyInfo AgencyInfo;
 
 		public EFileOption(EFileOptionWS option)
 		{
@@ -64,7 +65,45 @@ namespace Syvetix.StandAloneFiler
 			Instructions3 = option.Instructions3;
 			Instructions4 = option.Instructions4;
 			Instructions5 = option.Instructions5;
+			AgencyInfo = new AgencyInfo(option.Agency ?? new AgencyInfoWS());
 		}
+	}
+
+	/// <summary>
+	/// The agency that a filing is mailed to.
+	/// </summary>
+	[Serializable]
+	public class AgencyInfo
+	{
+		public string Name;
+		public string Address1;
+		public string Address2;
+		public string City;
+		public string State;
+		public string ZipCode;
+
+		public AgencyInfo(AgencyInfoWS agency)
+		{
+			Name = agency.Name;
+			Address1 = agency.Address1;
+			Address2 = agency.Address2;
+			City = agency.City;
+			State = agency.State;
+			ZipCode = agency.ZipCode;
+		}
+	}
+
+	/// <summary>
+	/// A form that goes with a mailed filing: its name, what it is, and the pages it is found on
+	/// (Link and LinkName hold several, separated by '~').
+	/// </summary>
+	[Serializable]
+	public class TransmittalFormInfo
+	{
+		public string Name;
+		public string Description;
+		public string Link;
+		public string LinkName;
 	}
 
 	/// <summary>

@@ -116,8 +116,15 @@ namespace ServiceStandIn
                 Instructions3 = (string)option.Attribute("Instructions3"),
                 Instructions4 = (string)option.Attribute("Instructions4"),
                 Instructions5 = (string)option.Attribute("Instructions5"),
-                AgencyName = (string)option.Attribute("AgencyName"),
-                AgencyAddress = (string)option.Attribute("AgencyAddress"),
+                Agency = option.Elements("Agency").Select(a => new AgencyInfoWS
+                {
+                    Name = (string)a.Attribute("Name"),
+                    Address1 = (string)a.Attribute("Address1"),
+                    Address2 = (string)a.Attribute("Address2"),
+                    City = (string)a.Attribute("City"),
+                    State = (string)a.Attribute("State"),
+                    ZipCode = (string)a.Attribute("ZipCode")
+                }).FirstOrDefault(),
                 TaxType = (string)group.Attribute("TaxType"),
                 SubType = (string)group.Attribute("SubType"),
                 JurisdictionAbbr = (string)group.Attribute("JurisdictionAbbr")

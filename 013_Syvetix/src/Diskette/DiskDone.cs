@@ -21,7 +21,7 @@ namespace Syvetix.Diskette
 		{
 			ws = (DisktetteSubmitterWizState)this.State;
 			// Shows Finish on this last page.
-			DisplayButtons = WizardControl.WizardButtonSets.StandardButtonsWithFinish;
+			DisplayButtons = Syvetix.WizardControl.WizardButtonSets.StandardButtonsWithFinish;
 		}
 
 		public override bool WizLeavingPage(WizardControl.NavigationDirection nd)
@@ -87,7 +87,7 @@ namespace Syvetix.Diskette
 			try
 			{
 				if(ws.ts != null)return;
-                com.syvetix.www.PeldaRel pogServices = new Syvetix.StandAloneFiler.com.syvetix.www.PeldaRel();
+                Syvetix.StandAloneFiler.com.syvetix.www2.PeldaRel pogServices = new Syvetix.StandAloneFiler.com.syvetix.www2.PeldaRel();
 				ws.ts = new TransmittalScreen(ws.FilingInfo.SelectedEFileOption.SpecID,
 					ws.FilingInfo.InputXML);
 			}
@@ -96,7 +96,7 @@ namespace Syvetix.Diskette
 
 		#region IPlugin Members
 
-		public WizardState GetState()
+		public WizardControl.WizardState GetState()
 		{
 			return ws;
 		}

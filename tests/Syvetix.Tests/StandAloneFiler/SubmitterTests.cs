@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Syvetix.Diskette;
 using Syvetix.GSUtils;
 using Syvetix.Registration;
 using Syvetix.StandAloneFiler;
@@ -132,6 +133,59 @@ namespace Syvetix.Tests.StandAloneFiler
             Assert.Equal("Received", (string)submission.Attribute("Status"));
             Assert.Equal(new[] { "@UserID=acme77", "@Password=acme77", "@Submit=0" },
                 XElement.Load(fi.OutputDirectory + "WebAutomater.xml").Descendants("Parameter").Select(p => (string)p.Attribute("Variable") + "=" + (string)p.Attribute("Value")));
+        }
+
+        [Fact]
+        public void MediaSubmissionBurnsTheFileOntoTheCDAndGivesItsLabels()
+        {
+            Directory.SetCurrentDirectory(service.DataFolder);
+            string disc = Directory.CreateDirectory("cd-burner").FullName;
+            FilingInfo fi = BuiltSuta(payroll, Option("CD"), Option("Diskette"));
+            FileBuilder.FillMediaLabel(fi);
+            fi.SelectedEFileOption.AgencyInfo.Name = "New York State Department of Labor";
+            bool? completed = null;
+            fi.SubmissionCompleteEvent += success => completed = success;
+            using (var form = new Form())
+            {
+                var wizard = Show(form, fi);
+                Next(wizard);
+                Assert.IsType<ChooseMedia>(wizard.CurrentPage);
+                Next(wizard);
+                var save = Assert.IsType<SaveMedia>(wizard.CurrentPage);
+                Answer(DialogResult.OK);
+                save.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                Next(wizard);
+                var label = Assert.IsType<LabelPage>(wizard.CurrentPage);
+                Assert.Equal(new[] { "Acme Tools", "New York State Department of Labor" },
+                    label.Controls.OfType<RichTextBox>().Select(r => r.Text.Split('\r', '\n')[0]).OrderBy(l => l));
+                Next(wizard);
+                Assert.IsType<DiskDone>(wizard.CurrentPage);
+                Next(wizard);
+            }
+            Assert.Equal(File.ReadAllText(fi.OutputFile), File.ReadAllText(Path.Combine(disc, Path.GetFileName(fi.OutputFile))));
+            Assert.True(completed);
+        }
+
+        [Fact]
+        public void DisketteSubmitterTakesMediaFormatsAndAsksTheMediaOnlyWhenThereIsAChoice()
+        {
+            var submitter = new DisketteSubmitter();
+            Assert.True(submitter.IsSupported(Option(" cd ")));
+            Assert.True(submitter.IsSupported(Option("Multiple Diskettes")));
+            Assert.False(submitter.IsSupported(Option("WEBSITE UPLOAD")));
+
+            var state = (DisktetteSubmitterWizState)submitter.GetState();
+            state.FilingInfo = new FilingInfo { EFileOptions = new[] { Option("CD"), Option("Diskette") } };
+            Assert.IsType<ChooseMedia>(submitter.GetNext("ViewFilingInfo"));
+            state.FilingInfo.EFileOptions = new[] { Option("Diskette") };
+            state.FilingInfo.SelectedEFileOption = state.FilingInfo.EFileOptions[0];
+            Assert.IsType<SaveMedia>(submitter.GetNext("ViewFilingInfo"));
+            Assert.Equal("Diskette", state.mediatype);
+            Assert.IsType<LabelPage>(submitter.GetNext("SaveMedia"));
+            Assert.IsType<DiskDone>(submitter.GetNext("LabelPage"));
+            state.FilingInfo.TransmittalFormInfos = new ArrayList { new TransmittalFormInfo { Name = "UI-3/40" } };
+            Assert.IsType<TransForm>(submitter.GetNext("LabelPage"));
+            Assert.IsType<DiskDone>(submitter.GetNext("TransForm"));
         }
 
         [Fact]

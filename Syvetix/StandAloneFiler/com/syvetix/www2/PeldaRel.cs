@@ -236,8 +236,19 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
         public string Instructions3;
         public string Instructions4;
         public string Instructions5;
-        public string AgencyName;
-        public string AgencyAddress;
+        public AgencyInfoWS Agency;
+    }
+    
+    /// <summary>The agency that a return is sent to, and its mailing address.</summary>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.payrollvendor.example/webservices/taxservice/")]
+    public partial class AgencyInfoWS {
+        public string Name;
+        public string Address1;
+        public string Address2;
+        public string City;
+        public string State;
+        public string ZipCode;
     }
     
     /// <summary>An employee sent for SSN verification, and what the verification found.</summary>
