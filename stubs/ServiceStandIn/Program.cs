@@ -29,6 +29,7 @@ namespace ServiceStandIn
             host.AddServiceEndpoint(typeof(IUpdateService), Binding(), "UpdateService.asmx");
             host.AddServiceEndpoint(typeof(Syvetix.EFP.EFPCommon.EFPWebServiceSpace.EFPWebService), Binding(), "EFPWebService.svc");
             host.AddServiceEndpoint(typeof(IPeldaRel), Binding(), "PeldaRel.asmx");
+            host.AddServiceEndpoint(typeof(IForm94xWebService), Binding(), "Form94xWebService.asmx");
             ServiceDebugBehavior debug = host.Description.Behaviors.Find<ServiceDebugBehavior>();
             debug.HttpHelpPageEnabled = false;
             debug.IncludeExceptionDetailInFaults = true;

@@ -4,6 +4,9 @@ using System.IO;
 using System.ServiceModel;
 using Xunit;
 
+// The tests drive Windows Forms, which Mono runs on one thread at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Syvetix.Tests
 {
     /// <summary>
@@ -13,13 +16,23 @@ namespace Syvetix.Tests
     public class StandInFixture : IDisposable
     {
         public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "stand-in-" + Guid.NewGuid().ToString("N"));
-        private readonly ServiceHost host;
+        private ServiceHost host;
 
         public StandInFixture()
         {
             Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "StandIn"), DataFolder);
             ServiceStandIn.Program.DataFolder = DataFolder;
+            Start();
+        }
+
+        public void Start()
+        {
             host = ServiceStandIn.Program.Open(new Uri(ConfigurationManager.AppSettings["UpdateServiceUrl"]).Port);
+        }
+
+        public void Stop()
+        {
+            host.Close();
         }
 
         private static void Copy(string from, string to)

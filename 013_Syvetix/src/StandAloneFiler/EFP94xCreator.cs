@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using Syvetix.StandAloneFiler.Form94xWebServiceSpace;
+using XMLIntegration.Form94xServiceSpace;
 using Syvetix.GSUtils;
 using System.Xml;
 using System.IO;
@@ -514,12 +514,12 @@ namespace Syvetix.StandAloneFiler
             decimal admhtr  = 0.009m; 
 
 
-            // Social Security uses 0.124 before 2011 and in 2013, and 0.104 in other years.
-            // Medicare and additional Medicare are fixed at 0.029 and 0.009.
+            // Social Security uses 0.104 in 2011 and 2012 (the payroll tax holiday), and 0.124 in
+            // other years. Medicare and additional Medicare are fixed at 0.029 and 0.009.
             if (reportingDate.Year < 2011)
                 sstr = 0.124m;
 
-            if (reportingDate.Year == 2013)
+            if (reportingDate.Year >= 2013)
             {
                 sstr = 0.124m;
                 

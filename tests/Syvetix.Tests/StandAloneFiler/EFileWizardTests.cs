@@ -108,7 +108,7 @@ namespace Syvetix.Tests.StandAloneFiler
         }
 
         [Fact]
-        public void EachFilingIsBuiltByTheCreatorThatClaimsItAndA94xByNone()
+        public void EachFilingIsBuiltByTheCreatorThatClaimsItAndA94xOfNoKnownFormByNone()
         {
             var local = Filing("LocalW2", "Quarterly", "US-PA-Berkheimer");
             var suta = Filing("Suta", "Quarterly", "NY");

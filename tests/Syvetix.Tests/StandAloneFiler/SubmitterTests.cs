@@ -68,7 +68,7 @@ namespace Syvetix.Tests.StandAloneFiler
         }
 
         /// <summary>Answers the next message box that the code shows.</summary>
-        private static void Answer(DialogResult answer)
+        internal static void Answer(DialogResult answer)
         {
             var timer = new Timer { Interval = 200 };
             timer.Tick += delegate
