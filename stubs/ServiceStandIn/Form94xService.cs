@@ -3,7 +3,8 @@
 // parent company, their ID, form type (12 = 941, 5 = 940) and reporting date; validates one by
 // computing the form's totals for each company and reporting the lines the form needs that are
 // missing or negative; answers the 940 credit reduction rates from efp/atlas.xml; and keeps the
-// companies' business name control codes in form94x/nccs.xml.
+// companies' business name control codes in form94x/nccs.xml. A snapshot's return is written as
+// XML: a Business element a company (EIN, BusinessName1, BusinessNameControl) and its form's lines.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,6 +30,10 @@ namespace ServiceStandIn
         [OperationContract(Action = StandIn.Form94xNs + "ValidateFilingSnapshot")]
         [XmlSerializerFormat]
         ValidationResult ValidateFilingSnapshot(string key, int filingSnapshotID, int parentCompanyID, string theirID, int newFilingID, int formType, DateTime reportingDate);
+
+        [OperationContract(Action = StandIn.Form94xNs + "GetXMLFromFilingSnapshot")]
+        [XmlSerializerFormat]
+        string GetXMLFromFilingSnapshot(string key, int filingSnapshotID, int parentCompanyID, string theirID, int formType, DateTime reportingDate);
 
         [OperationContract(Action = StandIn.Form94xNs + "GetReductionRates")]
         [XmlSerializerFormat]
@@ -172,6 +177,29 @@ namespace ServiceStandIn
                 total(tax >= deposits ? "Balance Due" : "Overpayment", Math.Abs(tax - deposits));
             }
             return new ValidationResult { Errors = errors.ToArray(), Totals = totals.ToArray() };
+        }
+
+        /// <summary>
+        /// The snapshot's return, a Business element a company with its form's lines; null when
+        /// there is no snapshot.
+        /// </summary>
+        public string GetXMLFromFilingSnapshot(string key, int filingSnapshotID, int parentCompanyID, string theirID, int formType, DateTime reportingDate)
+        {
+            string file = Path.Combine(Form94xFolder, "snapshots", filingSnapshotID + ".xml");
+            if (!File.Exists(file))
+            {
+                return null;
+            }
+            string form = formType == 12 ? "941" : "940";
+            Dictionary<string, string> codes = GetBusinessNameControlCodesToUpdate(key, filingSnapshotID, parentCompanyID, theirID, formType, reportingDate)
+                .ToDictionary(c => c.CompanyID, c => c.BusinessNameControlCode);
+            return new XElement("Return", new XAttribute("FormType", form), new XAttribute("ReportingDate", reportingDate.ToString("yyyy-MM-dd")),
+                XElement.Load(file).Elements("Company").Where(c => c.Element("Company" + form + "Info") != null).Select(c => new XElement("Business",
+                    new XElement("EIN", (string)c.Elements("EIN").Attributes("Value").FirstOrDefault()),
+                    new XElement("BusinessName1", (string)c.Elements("CompanyName").Attributes("Value").FirstOrDefault()),
+                    string.IsNullOrEmpty(codes[(string)c.Attribute("CompanyID")]) ? null : new XElement("BusinessNameControl", codes[(string)c.Attribute("CompanyID")]),
+                    new XElement("IRS" + form, c.Element("Company" + form + "Info").Elements().Where(l => l.Attribute("Value") != null)
+                        .Select(l => new XElement(l.Name, (string)l.Attribute("Value"))))))).ToString();
         }
 
         public StateReductionRate[] GetReductionRates(string key, DateTime reportingDate)

@@ -54,6 +54,18 @@ namespace XMLIntegration.Form94xServiceSpace {
             return ((ValidationResult)(results[0]));
         }
         
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/GetXMLFromFilingSnapshot", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetXMLFromFilingSnapshot(string key, int filingSnapshotID, int parentCompanyID, string theirID, int formType, System.DateTime reportingDate) {
+            object[] results = this.Invoke("GetXMLFromFilingSnapshot", new object[] {
+                        key,
+                        filingSnapshotID,
+                        parentCompanyID,
+                        theirID,
+                        formType,
+                        reportingDate});
+            return ((string)(results[0]));
+        }
+        
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/GetReductionRates", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public StateReductionRate[] GetReductionRates(string key, System.DateTime reportingDate) {
             object[] results = this.Invoke("GetReductionRates", new object[] {
@@ -385,10 +397,10 @@ namespace XMLIntegration.Form94xServiceSpace {
             this.results = results;
         }
         
-        public object Result {
+        public string Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((object)(this.results[0]));
+                return ((string)(this.results[0]));
             }
         }
     }

@@ -9,6 +9,9 @@ using System.Xml.Linq;
 using Syvetix.GSUtils;
 using Syvetix.Registration;
 using Syvetix.StandAloneFiler;
+using Syvetix.Submitter.CommonPages;
+using Syvetix.Submitter.S94x;
+using Syvetix.WizardControl;
 using Xunit;
 
 namespace Syvetix.Tests.StandAloneFiler
@@ -33,8 +36,8 @@ namespace Syvetix.Tests.StandAloneFiler
         /// <summary>A 94x filing of the XML for a parent company of its own, so that no test finds another's snapshot.</summary>
         private static FilingInfo Filing(string subType, string inputXml, int parentCompanyID, DateTime repDate)
         {
-            var registration = new RegistrationInfo { RegistrationKey = "TESTS", CompanyName = "Acme Tools", TheirCompanyName = "Acme Tools", ParentCompanyID = parentCompanyID, AccountingPackage = new AccountingPackage { Name = "Payroll XML" } };
-            var option = new EFileOption(new Syvetix.StandAloneFiler.com.syvetix.www2.EFileOptionWS { SpecID = subType == "941" ? 50 : 51, Format = "IRS E-FILE AUTOMATIC" });
+            var registration = new RegistrationInfo { RegistrationKey = "TESTS", CompanyName = "Acme Tools", TheirCompanyName = "Acme Tools", TheirID = "ACME-01", ParentCompanyID = parentCompanyID, AccountingPackage = new AccountingPackage { Name = "Payroll XML" } };
+            var option = new EFileOption(new Syvetix.StandAloneFiler.com.syvetix.www2.EFileOptionWS { SpecID = subType == "941" ? 50 : 51, Format = "IRS E-FILE AUTOMATIC", TaxType = "94x" });
             return new FilingInfo { SpecGroup = new SpecGroup("94x", subType, "US"), InputXML = inputXml, RepDate = repDate, ActualCompanyName = "Acme Tools",
                 RegistrationInfo = registration, EFileOptions = new[] { option }, SelectedEFileOption = option };
         }
@@ -68,7 +71,7 @@ namespace Syvetix.Tests.StandAloneFiler
             Assert.Equal(asWritten(2480m), total("Social Security Tax"));
             Assert.Equal(asWritten(0m), total("Balance Due"));
 
-            XElement company = XElement.Parse(Snapshot(new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 941, null, 12, fi.RepDate))).Element("Company");
+            XElement company = XElement.Parse(Snapshot(new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 941, "ACME-01", 12, fi.RepDate))).Element("Company");
             Assert.Equal(new[] { "Company941Info" }, company.Elements().Where(e => e.HasElements).Select(e => e.Name.LocalName));
             Assert.Equal("FAKE", (string)company.Element("BusinessNameControlCode").Attribute("Value"));
             Assert.Equal("0.124", (string)company.Element("Company941Info").Element("SocialSecurityTaxRate").Attribute("Value"));
@@ -90,18 +93,18 @@ namespace Syvetix.Tests.StandAloneFiler
         {
             FilingInfo fi = Filing("941", payroll, 942, new DateTime(2026, 9, 30));
             new FileBuilder(fi).Build(null);
-            string first = Snapshot(new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 942, null, 12, fi.RepDate));
+            string first = Snapshot(new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 942, "ACME-01", 12, fi.RepDate));
 
             fi.InputXML = Payroll("more-wages.xml", d => d.Descendants("Total941Wages").Single().SetAttributeValue("Value", "30000.00"));
             SubmitterTests.Answer(DialogResult.Yes);
             new FileBuilder(fi).Build(null);
-            int id = new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 942, null, 12, fi.RepDate);
+            int id = new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 942, "ACME-01", 12, fi.RepDate);
             Assert.Equal(first, Snapshot(id));
 
             SubmitterTests.Answer(DialogResult.No);
             new FileBuilder(fi).Build(null);
             Assert.Contains("30000.00", Snapshot(id));
-            Assert.Equal(id, new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 942, null, 12, fi.RepDate));
+            Assert.Equal(id, new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 942, "ACME-01", 12, fi.RepDate));
         }
 
         [Fact]
@@ -133,7 +136,102 @@ namespace Syvetix.Tests.StandAloneFiler
             FilingInfo fi = Filing("941", withClient, 944, new DateTime(2026, 12, 31));
             new FileBuilder(fi).Build(null);
             Assert.Equal("MM50.txt", Path.GetFileName(fi.OutputFile));
-            Assert.Equal(0, new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 944, null, 12, fi.RepDate));
+            Assert.Equal(0, new XMLIntegration.Form94xServiceSpace.Form94xWebService().GetExistingFilingSnapshotID("", 944, "ACME-01", 12, fi.RepDate));
+        }
+
+        /// <summary>The submission wizard over the filing, as SubmitterWizard shows it, moved on to its page after ViewFilingInfo.</summary>
+        private static Syvetix.WizardControl.WizardControl Submit(Form form, FilingInfo fi)
+        {
+            var wizard = new Syvetix.WizardControl.WizardControl { Dock = DockStyle.Fill };
+            form.Controls.Add(wizard);
+            wizard.Init(new SubmitterWizardFactory(fi, fi.RegistrationInfo));
+            form.Show();
+            Application.DoEvents();
+            wizard.ClickNextButton();
+            Application.DoEvents();
+            return wizard;
+        }
+
+        private static XElement Uploaded(StandInFixture service, string eFileID)
+        {
+            return XElement.Load(Path.Combine(service.DataFolder, "peldarel", "submissions", eFileID, "submission.xml"));
+        }
+
+        [Fact]
+        public void ABuilt941IsSubmittedWithItsNameControlCodeAndItsStatusShown()
+        {
+            FilingInfo fi = Filing("941", payroll, 951, new DateTime(DateTime.Today.Year, 12, 31));
+            new FileBuilder(fi).Build(null);
+            using (var form = new Form())
+            {
+                var wizard = Submit(form, fi);
+                var ncc = Assert.IsType<NCC>(wizard.CurrentPage);
+                ncc.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Panel>()).SelectMany(p => p.Controls.OfType<TextBox>()).Single().Text = "ACME";
+                wizard.ClickNextButton();
+                Application.DoEvents();
+                Assert.IsType<GenericSubmit>(wizard.CurrentPage);
+                Assert.False(string.IsNullOrEmpty(fi.EFileID));
+                wizard.ClickNextButton();
+                Application.DoEvents();
+                var status = Assert.IsType<Status>(wizard.CurrentPage);
+                Assert.Contains(status.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>()), l => l.Text == "Received");
+            }
+            Assert.Equal("941 NEWAUTO", (string)Uploaded(service, fi.EFileID).Attribute("SubType"));
+            Assert.Contains("<BusinessName1>Acme Tools</BusinessName1>\r\n    <BusinessNameControl>ACME</BusinessNameControl>".Replace("\r\n", Environment.NewLine), File.ReadAllText(fi.OutputFile));
+        }
+
+        [Fact]
+        public void GenericSubmitSendsATestFromTheMakersSiteAndStopsARepeatTheUserDeclines()
+        {
+            FilingInfo fi = Filing("941", payroll, 952, new DateTime(DateTime.Today.Year, 12, 31));
+            Directory.CreateDirectory(fi.OutputDirectory);
+            File.Copy(payroll, fi.OutputDirectory + "941.xml", true);
+            fi.OutputFileName = fi.OutputDirectory + "941.xml";
+            GeneralProperties.SyvetixRegistryKey.SetValue("AtParks", "1");
+            try
+            {
+                var page = new GenericSubmit();
+                var state = new Submitter94xWizardState { FilingInfo = fi, RegistrationInfo = fi.RegistrationInfo };
+                page.WizLoadState(state);
+                page.WizSetupPage(NavigationDirection.Next);
+                page.WizPerformPageAction(NavigationDirection.Next);
+                Assert.Equal("true", (string)Uploaded(service, fi.EFileID).Attribute("Test"));
+            }
+            finally
+            {
+                GeneralProperties.SyvetixRegistryKey.DeleteValue("AtParks");
+            }
+
+            string first = fi.EFileID;
+            var again = new GenericSubmit();
+            again.WizLoadState(new Submitter94xWizardState { FilingInfo = fi, RegistrationInfo = fi.RegistrationInfo });
+            again.WizSetupPage(NavigationDirection.Next);
+            SubmitterTests.Answer(DialogResult.No);
+            again.WizPerformPageAction(NavigationDirection.Next);
+            Assert.Equal(first, fi.EFileID);
+            Assert.Contains(again.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>()), l => l.Text == "Submission cancelled.");
+        }
+
+        [Fact]
+        public void NCCWritesEachCompanysCodeAfterItsNameInTheEFile()
+        {
+            FilingInfo fi = Filing("941", payroll, 953, new DateTime(2026, 12, 31));
+            Directory.CreateDirectory(fi.OutputDirectory);
+            File.WriteAllText(fi.OutputDirectory + "941.xml", "<Return><Business><BusinessName1>Alpha</BusinessName1></Business><Business><BusinessName1>Beta</BusinessName1>" +
+                "<BusinessNameControl>OLD</BusinessNameControl></Business></Return>");
+            fi.OutputFileName = fi.OutputDirectory + "941.xml";
+            var ncc = new NCC();
+            ncc.WizLoadState(new Submitter94xWizardState { FilingInfo = fi, RegistrationInfo = fi.RegistrationInfo });
+            ncc.WizSetupPage(NavigationDirection.Next);
+            TextBox[] codes = ncc.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Panel>()).SelectMany(p => p.Controls.OfType<TextBox>()).ToArray();
+            Assert.Equal(2, codes.Length);
+            codes.Single(c => (string)c.Tag == "Beta").Text = "BETA";
+            Assert.False(ncc.WizLeavingPage(NavigationDirection.Next));
+            codes.Single(c => (string)c.Tag == "Alpha").Text = "ALPH";
+            Assert.True(ncc.WizLeavingPage(NavigationDirection.Next));
+
+            Assert.Equal("<Return><Business><BusinessName1>Alpha</BusinessName1><BusinessNameControl>ALPH</BusinessNameControl></Business><Business><BusinessName1>Beta</BusinessName1>" +
+                "<BusinessNameControl>BETA</BusinessNameControl></Business></Return>", File.ReadAllText(fi.OutputFile));
         }
 
         [Fact]

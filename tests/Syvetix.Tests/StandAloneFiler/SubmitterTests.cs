@@ -9,7 +9,7 @@ using Syvetix.GSUtils;
 using Syvetix.Registration;
 using Syvetix.StandAloneFiler;
 using Syvetix.StandAloneFiler.com.syvetix.www2;
-using Syvetix.Submitter.CommonPages;
+using VerifyContactInfo = Syvetix.Submitter.CommonPages.VerifyContactInfo;
 using Syvetix.WizardControl;
 using Syvetix.WizardPages;
 using Xunit;

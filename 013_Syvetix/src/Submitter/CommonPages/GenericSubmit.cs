@@ -8,7 +8,7 @@ namespace Syvetix.Submitter.CommonPages
 	using Syvetix.StandAloneFiler;
 	using Syvetix.WizardControl;
 	using Syvetix.GSUtils;
-	using com = Syvetix.InternetFilers.com;
+	using com = Syvetix.StandAloneFiler.com;
 
 	/// <summary>
 	/// Final wizard page for electronic filing. It checks deadline and repeat filing, compresses
@@ -146,8 +146,8 @@ namespace Syvetix.Submitter.CommonPages
 		private bool SubmitFile()
 		{
 			
-			com.syvetix.www.PeldaRel server = new com.syvetix.www.PeldaRel();
-			com.syvetix.www.EFileInfo efi = SubmitterUtils.FillEInfo(ws.FilingInfo, ws.RegistrationInfo);
+			com.syvetix.www2.PeldaRel server = new com.syvetix.www2.PeldaRel();
+			com.syvetix.www2.EFileInfo efi = SubmitterUtils.FillEInfo(ws.FilingInfo, ws.RegistrationInfo);
 			GSUtils.Logger.WriteToLog("Finished filling up EFileInfo Object."); 
 												
 			// Test submissions skip the deadline and repeat-filing checks.
@@ -282,7 +282,7 @@ namespace Syvetix.Submitter.CommonPages
 		private void bCancel_Click(object sender, System.EventArgs e)
 		{
 			bCancel.Enabled = false;
-			com.syvetix.www.PeldaRel server = new com.syvetix.www.PeldaRel();
+			com.syvetix.www2.PeldaRel server = new com.syvetix.www2.PeldaRel();
             if (!server.CancelSubsmission(VendorKey, ws.FilingInfo.EFileID))
 			{
 				//if it was already sent, we can't cancel it.  

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Syvetix.GSUtils;
-using Syvetix.StandAloneFiler.Form94xWebServiceSpace;
+using XMLIntegration.Form94xServiceSpace;
 using Syvetix.WizardControl;
 
 namespace Syvetix.Submitter.S94x
@@ -132,7 +132,7 @@ namespace Syvetix.Submitter.S94x
       this.Controls.Add(this.lbDesc);
       this.Name = "NCC";
       this.Size = new System.Drawing.Size(500, 375);
-      this.StateName = "InternetSubmitterWizardState";
+      this.StateName = "Submitter94xWizardState";
       this.WizDescription = "Is the contact information below correct?";
       this.WizTitle = "Verify Contact Information";
       this.ResumeLayout(false);
@@ -268,7 +268,7 @@ namespace Syvetix.Submitter.S94x
 
       try
       {
-        Syvetix.StandAloneFiler.Form94xWebServiceSpace.Form94xWebService eFilerWebService = new Syvetix.StandAloneFiler.Form94xWebServiceSpace.Form94xWebService();
+        XMLIntegration.Form94xServiceSpace.Form94xWebService eFilerWebService = new XMLIntegration.Form94xServiceSpace.Form94xWebService();
         int exsitingSnapShotID = eFilerWebService.GetExistingFilingSnapshotID(EFP94xWebKey, parentCompanyId, depId, quarter, endDate);
         BNCsForUpdate = eFilerWebService.GetBusinessNameControlCodesToUpdate(EFP94xWebKey, exsitingSnapShotID, parentCompanyId, depId, quarter, endDate);
 
@@ -438,7 +438,7 @@ namespace Syvetix.Submitter.S94x
 
       try
       {
-        Syvetix.StandAloneFiler.Form94xWebServiceSpace.Form94xWebService eFilerWebService = new Syvetix.StandAloneFiler.Form94xWebServiceSpace.Form94xWebService();
+        XMLIntegration.Form94xServiceSpace.Form94xWebService eFilerWebService = new XMLIntegration.Form94xServiceSpace.Form94xWebService();
         int snapShotId = eFilerWebService.GetExistingFilingSnapshotID(EFP94xWebKey, parentCompanyId, depId, quarter, endDate);
 
         int errors = 0;

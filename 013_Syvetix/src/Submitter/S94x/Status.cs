@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using Syvetix.GSUtils;
-using Syvetix.StandAloneFiler.com.syvetix.www;
+using Syvetix.StandAloneFiler.com.syvetix.www2;
 using Syvetix.WizardControl;
 
 namespace Syvetix.Submitter.S94x
@@ -47,7 +47,7 @@ namespace Syvetix.Submitter.S94x
         DisplayButtons = WizardButtonSets.StandardButtonsWithFinish;
 
         Submitter94xWizardState state = (Submitter94xWizardState)base.State;
-        PeldaRel service = new Syvetix.StandAloneFiler.com.syvetix.www.PeldaRel();
+        PeldaRel service = new Syvetix.StandAloneFiler.com.syvetix.www2.PeldaRel();
 
         string[] fieldNames;
         string[] fieldValues;
