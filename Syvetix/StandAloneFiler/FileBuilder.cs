@@ -58,10 +58,12 @@ namespace Syvetix.StandAloneFiler
 			}
 			Directory.CreateDirectory(FilingInfo.OutputDirectory);
 			string outputFile;
+			// A creator counts the errors it finds from none, or leaves them to its log.
+			FilingInfo.ErrorCount = 0;
 			creator.Build(FilingInfo, callback, out outputFile);
-			FilingInfo.OutputFile = outputFile == null ? null : FilingInfo.OutputDirectory + outputFile;
+			FilingInfo.OutputFile = outputFile == null ? null : Path.Combine(FilingInfo.OutputDirectory, outputFile);
 			FilingInfo.ReadLogFile(FilingInfo.OutputDirectory + "log.tmp");
-			if (FilingInfo.ErrorCount < 0)
+			if (FilingInfo.ErrorCount == 0)
 			{
 				FilingInfo.ErrorCount = FilingInfo.Errors == null ? 0 : FilingInfo.Errors.Messages.Values.Cast<ArrayList>().Sum(m => m.Count);
 			}
