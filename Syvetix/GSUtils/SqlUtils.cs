@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
@@ -9,6 +10,9 @@ namespace Syvetix.GSUtils
 {
 	public class SqlUtils
 	{
+		/// <summary>The earliest date SQL Server's datetime holds, which stands for no date.</summary>
+		public static readonly DateTime DateMinValue = new DateTime(1753, 1, 1);
+
 		/// <summary>
 		/// An open connection; the caller closes it.
 		/// </summary>

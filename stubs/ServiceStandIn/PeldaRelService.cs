@@ -5,7 +5,8 @@
 // automatic upload data (web pages and their inputs, SUTA upload scripts in peldarel/autospecs/).
 // Uploaded submissions are kept in peldarel/submissions/<EFileID>/ (submission.xml and the file),
 // mail in peldarel/mail/. SSN verification is a paid service: it is refused unless a test's own
-// call sets SSNVerificationPermitted.
+// call sets SSNVerificationPermitted; a batch is kept in peldarel/ssnv/BATCH.xml and verified
+// against the people of peldarel/ssa.xml when it is first polled.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,6 +41,34 @@ namespace ServiceStandIn
         [OperationContract(Action = StandIn.PeldaRelNs + "RequestSSNVerificationPermission")]
         [XmlSerializerFormat]
         bool RequestSSNVerificationPermission(string webKey, int parentCompanyID);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "CanIProcessSSNV")]
+        [XmlSerializerFormat]
+        bool CanIProcessSSNV(int parentCompanyID);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "SubmitSSNVBatch")]
+        [XmlSerializerFormat]
+        int SubmitSSNVBatch(int parentCompanyID, string webKey, string ein, WSBriefObdefenEmployee[] employees);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "SSNVBatchCompletedCount")]
+        [XmlSerializerFormat]
+        int SSNVBatchCompletedCount(int batchID);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "SSNVGetPlaceInLine")]
+        [XmlSerializerFormat]
+        int SSNVGetPlaceInLine(int batchID, out int employeesAhead);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetSSNVFailuresFromBatch")]
+        [XmlSerializerFormat]
+        WSBriefObdefenEmployee[] GetSSNVFailuresFromBatch(string webKey, int batchID);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "FinishedProcessingSSNV")]
+        [XmlSerializerFormat]
+        void FinishedProcessingSSNV();
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "SSNVCancelBatch")]
+        [XmlSerializerFormat]
+        void SSNVCancelBatch(string webKey, int batchID);
 
         [OperationContract(Action = StandIn.PeldaRelNs + "GetEFileURLinfo")]
         [XmlSerializerFormat]
@@ -179,6 +208,142 @@ namespace ServiceStandIn
         public bool RequestSSNVerificationPermission(string webKey, int parentCompanyID)
         {
             return SSNVerificationPermitted;
+        }
+
+        public bool CanIProcessSSNV(int parentCompanyID)
+        {
+            return SSNVerificationPermitted;
+        }
+
+        private static string SsnvFolder
+        {
+            get { return Path.Combine(Program.DataFolder, "peldarel", "ssnv"); }
+        }
+
+        private static readonly System.Xml.Serialization.XmlSerializer batchSerializer = new System.Xml.Serialization.XmlSerializer(typeof(WSBriefObdefenEmployee[]));
+
+        public int SubmitSSNVBatch(int parentCompanyID, string webKey, string ein, WSBriefObdefenEmployee[] employees)
+        {
+            if (!SSNVerificationPermitted)
+            {
+                throw new FaultException("SSN verification is not part of this registration.");
+            }
+            lock (this)
+            {
+                Directory.CreateDirectory(SsnvFolder);
+                int id = Directory.GetFiles(SsnvFolder).Length + 1;
+                using (StreamWriter file = new StreamWriter(Path.Combine(SsnvFolder, id + ".xml")))
+                {
+                    file.WriteLine("<!-- Submitted -->");
+                    batchSerializer.Serialize(file, employees ?? new WSBriefObdefenEmployee[0]);
+                }
+                return id;
+            }
+        }
+
+        private static WSBriefObdefenEmployee[] Batch(int batchID, out string status)
+        {
+            string file = Path.Combine(SsnvFolder, batchID + ".xml");
+            status = null;
+            if (!File.Exists(file))
+            {
+                return null;
+            }
+            string text = File.ReadAllText(file);
+            status = text.Substring(5, text.IndexOf(" -->") - 5);
+            return (WSBriefObdefenEmployee[])batchSerializer.Deserialize(new StringReader(text.Substring(text.IndexOf('\n') + 1)));
+        }
+
+        private static void SaveBatch(int batchID, string status, WSBriefObdefenEmployee[] employees)
+        {
+            using (StreamWriter file = new StreamWriter(Path.Combine(SsnvFolder, batchID + ".xml")))
+            {
+                file.WriteLine("<!-- " + status + " -->");
+                batchSerializer.Serialize(file, employees);
+            }
+        }
+
+        /// <summary>
+        /// How many of the batch's employees are verified: all of them once it is polled, as the
+        /// batch is verified then (-1 for a batch that is cancelled or unknown).
+        /// </summary>
+        public int SSNVBatchCompletedCount(int batchID)
+        {
+            lock (this)
+            {
+                string status;
+                WSBriefObdefenEmployee[] employees = Batch(batchID, out status);
+                if (employees == null || status == "Cancelled")
+                {
+                    return -1;
+                }
+                if (status == "Submitted")
+                {
+                    XElement ssa = XElement.Load(Path.Combine(Program.DataFolder, "peldarel", "ssa.xml"));
+                    foreach (WSBriefObdefenEmployee employee in employees)
+                    {
+                        employee.errCode = Verify(employee, ssa);
+                    }
+                    SaveBatch(batchID, "Verified", employees);
+                }
+                return employees.Length;
+            }
+        }
+
+        /// <summary>
+        /// The SSA's answer for one employee: an SSN that is malformed or no one's is invalid; one
+        /// that is someone else's is a name mismatch; otherwise birth date and gender are checked.
+        /// </summary>
+        private static SSAVerificationResults Verify(WSBriefObdefenEmployee employee, XElement ssa)
+        {
+            string ssn = (employee.SSN ?? "").Replace("-", "");
+            XElement person = ssn.Length == 9 && ssn.All(char.IsDigit)
+                ? ssa.Elements("Person").FirstOrDefault(p => ((string)p.Attribute("SSN")).Replace("-", "") == ssn) : null;
+            if (person == null)
+            {
+                return SSAVerificationResults.SSNInvalid;
+            }
+            if (string.Compare((string)person.Attribute("LastName"), (employee.LastName ?? "").Trim(), true) != 0)
+            {
+                return SSAVerificationResults.NameIncorrect;
+            }
+            bool birthDate = employee.BirthDate != DateTime.MinValue && employee.BirthDate.Date != (DateTime)person.Attribute("BirthDate");
+            bool gender = employee.IsMale != ((string)person.Attribute("Gender") == "M");
+            return birthDate && gender ? SSAVerificationResults.DOBAndGenderIncorrect : birthDate ? SSAVerificationResults.DOBIncorrect
+                : gender ? SSAVerificationResults.GenderIncorrect : SSAVerificationResults.OK;
+        }
+
+        /// <summary>
+        /// No other company's batch waits here.
+        /// </summary>
+        public int SSNVGetPlaceInLine(int batchID, out int employeesAhead)
+        {
+            employeesAhead = 0;
+            return 0;
+        }
+
+        public WSBriefObdefenEmployee[] GetSSNVFailuresFromBatch(string webKey, int batchID)
+        {
+            string status;
+            WSBriefObdefenEmployee[] employees = Batch(batchID, out status) ?? new WSBriefObdefenEmployee[0];
+            return employees.Where(e => e.errCode != SSAVerificationResults.OK).ToArray();
+        }
+
+        public void FinishedProcessingSSNV()
+        {
+        }
+
+        public void SSNVCancelBatch(string webKey, int batchID)
+        {
+            lock (this)
+            {
+                string status;
+                WSBriefObdefenEmployee[] employees = Batch(batchID, out status);
+                if (employees != null)
+                {
+                    SaveBatch(batchID, "Cancelled", employees);
+                }
+            }
         }
 
         public AutoSubURL[] GetEFileURLinfo(string key, int specID)

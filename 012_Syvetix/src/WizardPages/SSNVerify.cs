@@ -752,7 +752,7 @@ namespace Syvetix.WizardPages
 					int batchId = SSNVBatchID;
 
 					//if this show buttons, the user cancelled; stop
-					if(bVerify.Enabled = bVerify.Visible)
+					if(bVerify.Enabled && bVerify.Visible)
 					{
 						break;
 					}

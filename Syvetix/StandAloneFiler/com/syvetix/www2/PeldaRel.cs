@@ -103,6 +103,58 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
             return ((bool)(results[0]));
         }
         
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/CanIProcessSSNV", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public bool CanIProcessSSNV(int parentCompanyID) {
+            object[] results = this.Invoke("CanIProcessSSNV", new object[] {
+                        parentCompanyID});
+            return ((bool)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/SubmitSSNVBatch", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public int SubmitSSNVBatch(int parentCompanyID, string webKey, string ein, WSBriefObdefenEmployee[] employees) {
+            object[] results = this.Invoke("SubmitSSNVBatch", new object[] {
+                        parentCompanyID,
+                        webKey,
+                        ein,
+                        employees});
+            return ((int)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/SSNVBatchCompletedCount", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public int SSNVBatchCompletedCount(int batchID) {
+            object[] results = this.Invoke("SSNVBatchCompletedCount", new object[] {
+                        batchID});
+            return ((int)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/SSNVGetPlaceInLine", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public int SSNVGetPlaceInLine(int batchID, out int employeesAhead) {
+            object[] results = this.Invoke("SSNVGetPlaceInLine", new object[] {
+                        batchID});
+            employeesAhead = ((int)(results[1]));
+            return ((int)(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetSSNVFailuresFromBatch", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public WSBriefObdefenEmployee[] GetSSNVFailuresFromBatch(string webKey, int batchID) {
+            object[] results = this.Invoke("GetSSNVFailuresFromBatch", new object[] {
+                        webKey,
+                        batchID});
+            return ((WSBriefObdefenEmployee[])(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/FinishedProcessingSSNV", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void FinishedProcessingSSNV() {
+            this.Invoke("FinishedProcessingSSNV", new object[0]);
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/SSNVCancelBatch", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void SSNVCancelBatch(string webKey, int batchID) {
+            this.Invoke("SSNVCancelBatch", new object[] {
+                        webKey,
+                        batchID});
+        }
+        
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetEFileURLinfo", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public AutoSubURL[] GetEFileURLinfo(string key, int specID) {
             object[] results = this.Invoke("GetEFileURLinfo", new object[] {
