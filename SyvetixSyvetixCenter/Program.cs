@@ -18,6 +18,15 @@ namespace Syvetix.SyvetixCenter
 		private const string Usage =
 			"SyvetixSyvetixCenter.exe COMMAND ...\n" +
 			"  efile PAYROLL_XML REGISTRATION              build and submit the filings of a payroll XML\n" +
+			"  rebuild HISTORY_FOLDER REGISTRATION         build a submitted filing again from its history\n" +
+			"  history HISTORY_FOLDER REGISTRATION         open the submission wizard on a submitted filing\n" +
+			"  editfile EDIT_FILE REGISTRATION             build a filing from an advanced mode edit file\n" +
+			"  forms TAX_TYPE SUB_TYPE REPORTING_DATE FORMSET_XML REGISTRATION\n" +
+			"                                              build the filing of a forms product's FORMSET\n" +
+			"  newbuild XML ATLAS_ID SUBMISSION_TYPE JURISDICTION TYPE RETURN_NAME AGENCY DUE_DATE BEGIN END COMPANY REGISTRATION\n" +
+			"                                              build a return through EFPCore beside its XML\n" +
+			"  submitbuild FOLDER ATLAS_ID SUBMISSION_TYPE JURISDICTION TYPE RETURN_NAME AGENCY REPORTING_DATE REGISTRATION\n" +
+			"                                              submit a new build's return from its folder\n" +
 			"  axcore REGISTRATION ID COMPANY SERVER DB    show the Dynamics AX company the AX core reads\n" +
 			"  axupload REGISTRATION ID COMPANY SERVER DB YEAR FOLDER\n" +
 			"                                              write the AX core's support files into FOLDER";
@@ -34,6 +43,51 @@ namespace Syvetix.SyvetixCenter
 					case "efile":
 						if (args.Length != 3) break;
 						StandAloneFiler.StandAloneFiler.ReBuildFromXML(args[1], ReadRegistration(args[2]));
+						return 0;
+					case "rebuild":
+						if (args.Length != 3) break;
+						StandAloneFiler.StandAloneFiler.RebuildFrom(args[1], ReadRegistration(args[2]));
+						return 0;
+					case "history":
+						if (args.Length != 3) break;
+						StandAloneFiler.StandAloneFiler.DisplaySubmissionWizardFrom(args[1], ReadRegistration(args[2]));
+						return 0;
+					case "editfile":
+						if (args.Length != 3) break;
+						StandAloneFiler.StandAloneFiler.BuildEditFile(args[1], ReadRegistration(args[2]));
+						return 0;
+					case "forms":
+						if (args.Length != 6) break;
+						using (StandAloneFiler.StandAloneFiler saf = new StandAloneFiler.StandAloneFiler())
+						using (FileStream formset = File.OpenRead(args[4]))
+						{
+							saf.InitFromForms(args[1], args[2], DateTime.Parse(args[3]), formset, ReadRegistration(args[5]));
+							saf.ShowDialog();
+						}
+						return 0;
+					case "newbuild":
+						if (args.Length != 13) break;
+						using (StandAloneFiler.StandAloneFiler saf = new StandAloneFiler.StandAloneFiler())
+						{
+							saf.InitForNewBuild(Path.GetFullPath(args[1]), int.Parse(args[2]), args[3], args[4], args[5], args[6], args[7], DateTime.Parse(args[8]),
+								DateTime.Parse(args[9]), DateTime.Parse(args[10]), args[11], ReadRegistration(args[12]));
+							saf.ShowDialog();
+						}
+						return 0;
+					case "submitbuild":
+						if (args.Length != 10) break;
+						SubmitterWizardFactory factory = new SubmitterWizardFactory(args[5], args[4], Path.GetFullPath(args[1]), ReadRegistration(args[9]), DateTime.Parse(args[8]),
+							args[3], int.Parse(args[2]), args[6], args[7]);
+						using (Form window = new Form { Text = "Submission Wizard - " + args[6], ClientSize = new System.Drawing.Size(542, 386) })
+						{
+							Syvetix.WizardControl.WizardControl wizard = new Syvetix.WizardControl.WizardControl { Dock = DockStyle.Fill };
+							wizard.OnWizardQuit += delegate { window.Close(); };
+							window.Controls.Add(wizard);
+							wizard.Init(factory);
+							window.ShowDialog();
+						}
+						Console.WriteLine("Filing made: " + factory.GetSubmissionStatus());
+						Console.WriteLine("Finish clicked: " + factory.GetClickedFinishedStatus());
 						return 0;
 					case "axcore":
 						if (args.Length != 6) break;

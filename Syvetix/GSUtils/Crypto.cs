@@ -36,6 +36,14 @@ namespace Syvetix.GSUtils
 		}
 
 		/// <summary>
+		/// Compresses a file into outFile, as DeCompRess reads it.
+		/// </summary>
+		public static void CompRess(string inFile, string outFile)
+		{
+			File.WriteAllBytes(outFile, CompressFileToBytes(inFile));
+		}
+
+		/// <summary>
 		/// A file's contents gzip-compressed, as DeCompRess reads them.
 		/// </summary>
 		public static byte[] CompressFileToBytes(string file)

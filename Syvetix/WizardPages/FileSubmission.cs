@@ -35,8 +35,36 @@ namespace Syvetix.WizardPages
 
 		public override void WizSetupPage(NavigationDirection nd)
 		{
+			// A submitted filing's history is kept (a page shown outside a wizard keeps none).
+			if (WizardControl != null)
+			{
+				WizardControl.OnSuccessfulSubmission -= SaveHistory;
+				WizardControl.OnSuccessfulSubmission += SaveHistory;
+			}
 			holder.Init((FilingInfo[])ws.CompletedFilingInfos.ToArray(typeof(FilingInfo)), ws.RegistrationInfo, true);
 			WizButtonsEnableFinish();
+		}
+
+		/// <summary>
+		/// A submitted filing's output folder becomes its history: the filing (fi.dat) and its
+		/// input, compressed (xml.tmp), which StandAloneFiler.RebuildFrom and
+		/// DisplaySubmissionWizardFrom read.
+		/// </summary>
+		private void SaveHistory(object sender, string atlasJurisdiction, string atlasType, DateTime periodBegin, DateTime periodEnd, string submissionType, bool flag)
+		{
+			FilingInfo fi = ((PillBoxControl2)sender).FilingInfo;
+			try
+			{
+				using (System.IO.FileStream file = System.IO.File.Create(fi.OutputDirectory + "fi.dat"))
+				{
+					new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(file, fi);
+				}
+				Syvetix.GSUtils.Crypto.CompRess(fi.InputXML, fi.OutputDirectory + "xml.tmp");
+			}
+			catch (Exception ex)
+			{
+				Syvetix.GSUtils.Logger.WriteToLog(ex, "Unable to keep the history of " + fi.Name);
+			}
 		}
 
 		public override bool WizLeavingPage(NavigationDirection nd)

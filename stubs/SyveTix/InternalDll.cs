@@ -36,7 +36,7 @@ namespace SyveTix
 		{
 			Report(progress, "Initializing");
 			XElement data = XElement.Load(inputXml);
-			data.SetAttributeValue("SpecID", specID);
+			data.SetAttributeValue("SpecId", specID);
 			Report(progress, "Merging Data");
 			return ReTotal(Bytes(data), company, key, outputDir);
 		}
@@ -85,7 +85,7 @@ namespace SyveTix
 					}
 				}
 			}
-			string name = "MM" + (string)data.Attribute("SpecID") + ".txt";
+			string name = "MM" + (string)data.Attribute("SpecId") + ".txt";
 			File.WriteAllText(Path.Combine(outputDir, name), file.ToString());
 			File.WriteAllText(Path.Combine(outputDir, logFile), log.ToString());
 			Report(progress, "Cleaning Up");

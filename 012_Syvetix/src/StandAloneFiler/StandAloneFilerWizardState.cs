@@ -47,6 +47,7 @@ namespace Syvetix.StandAloneFiler
 		public ArrayList CompletedFilingInfos = new ArrayList();
 		public bool ForReal = true;
 
+		[NonSerialized]
 		public bool NewWizard = false;
 		public int AtlasID;
 		public string SubmissionType;

@@ -122,6 +122,9 @@ namespace Syvetix.StandAloneFiler
 				state.atlasEFileID=this.atlasID.ToString();
 				state.returnName=this.returnName;
 				state.agencyName=this.agencyName;
+				// The page reads the factory's state, and the statuses read ws.
+				this.SetState(state);
+				this.ws=state;
 				return (new WizPages.InstructionsWithSubmit(state));
 			}
 			return (new WizPages.ViewFilingInfo());
