@@ -26,3 +26,15 @@ namespace Syvetix.GridCommon
 namespace Syvetix.EFP.DeadlineCalculator
 {
 }
+
+namespace Syvetix.DAClassStructure
+{
+}
+
+namespace Syvetix.Utilities
+{
+}
+
+namespace Syvetix.GPControls
+{
+}

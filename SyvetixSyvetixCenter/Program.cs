@@ -27,6 +27,8 @@ namespace Syvetix.SyvetixCenter
 			"                                              build a return through EFPCore beside its XML\n" +
 			"  submitbuild FOLDER ATLAS_ID SUBMISSION_TYPE JURISDICTION TYPE RETURN_NAME AGENCY REPORTING_DATE REGISTRATION\n" +
 			"                                              submit a new build's return from its folder\n" +
+			"  axwizard REGISTRATION SERVER DATABASE USER PASSWORD COMPANY PARTITION\n" +
+			"                                              file from Dynamics AX with the AX e-file wizard\n" +
 			"  axcore REGISTRATION ID COMPANY SERVER DB    show the Dynamics AX company the AX core reads\n" +
 			"  axupload REGISTRATION ID COMPANY SERVER DB YEAR FOLDER\n" +
 			"                                              write the AX core's support files into FOLDER";
@@ -88,6 +90,22 @@ namespace Syvetix.SyvetixCenter
 						}
 						Console.WriteLine("Filing made: " + factory.GetSubmissionStatus());
 						Console.WriteLine("Finish clicked: " + factory.GetClickedFinishedStatus());
+						return 0;
+					case "axwizard":
+						if (args.Length != 8) break;
+						RegistrationInfo registration = ReadRegistration(args[1]);
+						AXEFileWizard ax = new AXEFileWizard();
+						ax.SetRegistration(registration);
+						ax.SetParentCompanyID(registration.ParentCompanyID);
+						ax.Init(new string[] { "DYNAX", "true", args[2], args[3], args[4], args[5], args[6], args[7] });
+						ax.ShowWizard();
+						using (Stream xml = ax.GetFinalXML())
+						{
+							if (xml != null)
+							{
+								xml.CopyTo(Console.OpenStandardOutput());
+							}
+						}
 						return 0;
 					case "axcore":
 						if (args.Length != 6) break;

@@ -13,7 +13,7 @@ using Syvetix;
 
 namespace Syvetix
 {
-    public class AXIntegration: IIntegration
+    public class AXIntegration: IIntegration.IIntegration
     {
         MagDataSet mds;
         ArrayList arglist;

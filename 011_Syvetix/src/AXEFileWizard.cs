@@ -11,7 +11,7 @@ using Syvetix.WizardControl;
 using Syvetix.GSUtils;
 using Syvetix.GPControls;
 using Syvetix.Registration;
-using Syvetix.PeldaRelSpace;
+using Syvetix.StandAloneFiler.com.syvetix.www2;
 using Syvetix.StandAloneFiler;
 
 

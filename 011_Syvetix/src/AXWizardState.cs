@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Syvetix.PeldaRelSpace;
+using Syvetix.StandAloneFiler.com.syvetix.www2;
 using Syvetix.GSUtils;
 using Syvetix.Registration;
 using Syvetix.WizardControl;

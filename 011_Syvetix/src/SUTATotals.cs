@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Syvetix.DAClassStructure;
 using Syvetix.GSUtils;
-using Syvetix.PeldaRelSpace;
+using Syvetix.StandAloneFiler.com.syvetix.www2;
 using Syvetix.WizardControl;
 
 namespace Syvetix

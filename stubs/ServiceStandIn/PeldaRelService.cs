@@ -42,6 +42,18 @@ namespace ServiceStandIn
         [XmlSerializerFormat]
         bool RequestSSNVerificationPermission(string webKey, int parentCompanyID);
 
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetAllAccountingPackagesByGroupingName")]
+        [XmlSerializerFormat]
+        int[] GetAllAccountingPackagesByGroupingName(string key, string groupingName);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "UpdateCompanyAccountingPackage")]
+        [XmlSerializerFormat]
+        void UpdateCompanyAccountingPackage(string key, int parentCompanyID, string version, string groupingName);
+
+        [OperationContract(Action = StandIn.PeldaRelNs + "GetWageBases")]
+        [XmlSerializerFormat]
+        WageBase[] GetWageBases(string key, int year);
+
         [OperationContract(Action = StandIn.PeldaRelNs + "CanIProcessSSNV")]
         [XmlSerializerFormat]
         bool CanIProcessSSNV(int parentCompanyID);
@@ -208,6 +220,42 @@ namespace ServiceStandIn
         public bool RequestSSNVerificationPermission(string webKey, int parentCompanyID)
         {
             return SSNVerificationPermitted;
+        }
+
+        /// <summary>
+        /// Only a test sets these; the service grants no accounting package otherwise.
+        /// </summary>
+        public static int[] GrantedAccountingPackages = new int[0];
+
+        public int[] GetAllAccountingPackagesByGroupingName(string key, string groupingName)
+        {
+            return GrantedAccountingPackages;
+        }
+
+        /// <summary>
+        /// Keeps the package version each company reports, in peldarel/packages.xml.
+        /// </summary>
+        public void UpdateCompanyAccountingPackage(string key, int parentCompanyID, string version, string groupingName)
+        {
+            lock (this)
+            {
+                string file = Path.Combine(Program.DataFolder, "peldarel", "packages.xml");
+                XElement packages = File.Exists(file) ? XElement.Load(file) : new XElement("Packages");
+                packages.Elements("Package").Where(p => (int)p.Attribute("ParentCompanyID") == parentCompanyID && (string)p.Attribute("Grouping") == groupingName).Remove();
+                packages.Add(new XElement("Package", new XAttribute("ParentCompanyID", parentCompanyID), new XAttribute("Grouping", groupingName), new XAttribute("Version", version)));
+                packages.Save(file);
+            }
+        }
+
+        /// <summary>
+        /// Each state's wage base in force on the year's first day, from efp/atlas.xml.
+        /// </summary>
+        public WageBase[] GetWageBases(string key, int year)
+        {
+            return XElement.Load(Path.Combine(Program.DataFolder, "efp", "atlas.xml")).Elements("WageBase")
+                .Where(w => (DateTime)w.Attribute("Start") <= new DateTime(year, 1, 1))
+                .GroupBy(w => ((string)w.Attribute("Jurisdiction")).Replace("US-", ""))
+                .Select(g => new WageBase { abbr = g.Key, amount = (decimal)g.OrderByDescending(w => (DateTime)w.Attribute("Start")).First().Attribute("Amount") }).ToArray();
         }
 
         public bool CanIProcessSSNV(int parentCompanyID)

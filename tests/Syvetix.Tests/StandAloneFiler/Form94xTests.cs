@@ -120,6 +120,8 @@ namespace Syvetix.Tests.StandAloneFiler
             finally
             {
                 service.Start();
+                // The EFP service's client is kept for the process; the one that saw the service stop is dropped.
+                typeof(Syvetix.EFP.EFPCommon.EFPWebService).GetField("_client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             }
         }
 

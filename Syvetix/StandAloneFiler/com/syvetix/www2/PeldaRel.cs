@@ -155,6 +155,31 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
                         batchID});
         }
         
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetAllAccountingPackagesByGroupingName", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public int[] GetAllAccountingPackagesByGroupingName(string key, string groupingName) {
+            object[] results = this.Invoke("GetAllAccountingPackagesByGroupingName", new object[] {
+                        key,
+                        groupingName});
+            return ((int[])(results[0]));
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/UpdateCompanyAccountingPackage", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void UpdateCompanyAccountingPackage(string key, int parentCompanyID, string version, string groupingName) {
+            this.Invoke("UpdateCompanyAccountingPackage", new object[] {
+                        key,
+                        parentCompanyID,
+                        version,
+                        groupingName});
+        }
+        
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetWageBases", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public WageBase[] GetWageBases(string key, int year) {
+            object[] results = this.Invoke("GetWageBases", new object[] {
+                        key,
+                        year});
+            return ((WageBase[])(results[0]));
+        }
+        
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.payrollvendor.example/webservices/taxservice/GetEFileURLinfo", RequestNamespace="http://www.payrollvendor.example/webservices/taxservice/", ResponseNamespace="http://www.payrollvendor.example/webservices/taxservice/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public AutoSubURL[] GetEFileURLinfo(string key, int specID) {
             object[] results = this.Invoke("GetEFileURLinfo", new object[] {
@@ -331,6 +356,14 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.payrollvendor.example/webservices/taxservice/")]
     public partial class SpecField {
+    }
+    
+    /// <summary>A state's SUTA wage base for a year.</summary>
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.payrollvendor.example/webservices/taxservice/")]
+    public partial class WageBase {
+        public string abbr;
+        public decimal amount;
     }
     
     /// <summary>A page of an agency's website that the automatic upload fills, with its inputs.</summary>
