@@ -74,5 +74,24 @@ namespace Syvetix.Tests.AX
             accounts.Sort();
             Assert.Equal(new[] { "CA", "MA", "NY" }, accounts.Select(a => a.SutaState));
         }
+
+        [Fact]
+        public void TheRegistrationIsForTheAXPackageOnlyWhenTheServiceGrantsIt()
+        {
+            using (var wizard = new AXEFileWizard())
+            {
+                wizard.SetParentCompanyID(7);
+                Assert.False(wizard.RegistrationIsForPackage(12, "Vendor", "Dynamics AX", "0.9"));
+                ServiceStandIn.StandIn.GrantedAccountingPackages = new[] { 12 };
+                try
+                {
+                    Assert.True(wizard.RegistrationIsForPackage(12, "Vendor", "Dynamics AX", "0.9"));
+                }
+                finally
+                {
+                    ServiceStandIn.StandIn.GrantedAccountingPackages = new int[0];
+                }
+            }
+        }
     }
 }
