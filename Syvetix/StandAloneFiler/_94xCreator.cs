@@ -4,8 +4,8 @@ namespace Syvetix.StandAloneFiler
 {
 	/// <summary>
 	/// Builds the 94x filings that the Form 94x service does not take (periods before 2011, a 941
-	/// with Schedule R) with the native engine, as intDLLCreator's plain build does. EFP94xCreator
-	/// hands them on; it claims none itself.
+	/// with Schedule R) with the native engine, as intDLLCreator builds. EFP94xCreator hands them
+	/// on; it claims none itself.
 	/// </summary>
 	public class _94xCreator : ICreator
 	{
@@ -16,7 +16,7 @@ namespace Syvetix.StandAloneFiler
 
 		public void Build(FilingInfo fiToBuild, FileBuilder.FilingInfoDelegate callback, out string OutputFile)
 		{
-			OutputFile = new SyveTix.InternalDll().ProduceMM("YOUR-BUILD-KEY", "FormsLite", fiToBuild.InputXML, fiToBuild.EFileOptions[0].SpecID, fiToBuild.OutputDirectory, "log.tmp", null);
+			new intDLLCreator().Build(fiToBuild, callback, out OutputFile);
 		}
 	}
 }
