@@ -47,7 +47,7 @@ namespace ServiceStandIn
         }
     }
 
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public partial class StandIn
     {
     }
