@@ -101,5 +101,20 @@ namespace Syvetix.Tests.StandAloneFiler
                 Assert.Equal("No PIN", totals.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single().SubItems[3].Text);
             }
         }
+
+        [Fact]
+        public void ANewBuildsSubmissionShowsTheAgencysInstructionsInItsBrowser()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(service.DataFolder, "built")).FullName;
+            File.WriteAllText(Path.Combine(folder, "BuiltFiles.txt"), "FileName\tIsPrimary\nSCW2.xml\tTrue\n");
+            var factory = new SubmitterWizardFactory("Annual Withholding", "US-SC", folder, registration, new DateTime(2026, 12, 31), "Filing", 10,
+                "SC WH-1606 Annual Reconciliation", "SC Department of Revenue");
+            var page = Assert.IsType<InstructionsWithSubmit>(factory.GetFirst());
+            page.WizLoadState(factory.GetState());
+            page.WizSetupPage(NavigationDirection.Next);
+            string text = ((WebBrowser)page.Controls.Find("wbHtmlInstructions", true).Single()).DocumentText;
+            Assert.Equal("<HTML><P><b>You can submit your SC Annual Withholding using the SC Department of Revenue website.</b></P><P>Log in to MyDORWAY, choose Withholding, then File WH-1606 and upload your W-2 file for "
+                + new DateTime(2026, 12, 31).ToShortDateString() + ".</P></HTML>", text);
+        }
     }
 }

@@ -106,6 +106,22 @@ namespace Syvetix.Tests.StandAloneFiler
         }
 
         [Fact]
+        public void APennsylvaniaLocalFilingsManualInstructionsAreWrittenIntoTheBrowser()
+        {
+            var submitter = new InternetSubmitter();
+            var state = (InternetSubmitterWizardState)submitter.GetState();
+            state.FilingInfo = new FilingInfo { SpecGroup = new SpecGroup("LocalW2", "Quarterly", "US-PA-Berkheimer"), RepDate = new DateTime(2026, 12, 31),
+                EFileOptions = new[] { new EFileOption(new EFileOptionWS { SpecID = 41, Format = "WEBSITE UPLOAD", TaxType = "LocalW2", SubType = "Quarterly",
+                    JurisdictionAbbr = "US-PA-Berkheimer", Instructions1 = "<P>Upload your file for the quarter ending @@ReportingDate.</P>" }) } };
+            state.FilingInfo.SelectedEFileOption = state.FilingInfo.EFileOptions[0];
+            var page = Assert.IsType<Instructions>(submitter.GetNext("FilingOption"));
+            page.WizLoadState(state);
+            page.WizSetupPage(NavigationDirection.Next);
+            Assert.Equal("<HTML><P>Upload your file for the quarter ending " + new DateTime(2026, 12, 31).ToShortDateString() + ".</P></HTML>",
+                ((WebBrowser)page.Controls.Find("wbHtmlInstructions", true).Single()).DocumentText);
+        }
+
+        [Fact]
         public void AutomaticSubmissionAsksTheUploadsValuesUploadsTheFileAndConfirmsItsEFileID()
         {
             FilingInfo fi = BuiltSuta(payroll, Option("WEBSITE UPLOAD AUTOMATIC"));
