@@ -57,6 +57,8 @@ namespace Syvetix.StandAloneFiler
 				throw new UserFriendlyException("No module of this installation can build the " + FilingInfo.Name + " filing.");
 			}
 			Directory.CreateDirectory(FilingInfo.OutputDirectory);
+			// A creator writes its log only when it has something to say: the last build's goes.
+			File.Delete(FilingInfo.OutputDirectory + "log.tmp");
 			string outputFile;
 			// A creator counts the errors it finds from none, or leaves them to its log.
 			FilingInfo.ErrorCount = 0;

@@ -89,6 +89,18 @@ namespace Syvetix.Tests.StandAloneFiler
         }
 
         [Fact]
+        public void ACorrectedRebuildLeavesThePreviousBuildsErrorsBehind()
+        {
+            FilingInfo fi = Filing("941", payroll, 943, new DateTime(2026, 6, 30));
+            Directory.CreateDirectory(fi.OutputDirectory);
+            File.WriteAllText(fi.OutputDirectory + "log.tmp", "~Company[CompanyName:Acme Tools ,]\r\nError~The amount can't be negative.~Total941IncomeTaxWithheld\r\n\r\n");
+            new FileBuilder(fi).Build(null);
+
+            Assert.Equal(0, fi.ErrorCount);
+            Assert.Null(fi.GetMessagesFile());
+        }
+
+        [Fact]
         public void ASecondBuildOfThePeriodReusesTheSnapshotOrOverwritesItAsTheUserSays()
         {
             FilingInfo fi = Filing("941", payroll, 942, new DateTime(2026, 9, 30));
