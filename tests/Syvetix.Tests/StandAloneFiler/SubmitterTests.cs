@@ -152,6 +152,34 @@ namespace Syvetix.Tests.StandAloneFiler
         }
 
         [Fact]
+        public void ANewHireReportsLoginPageAsksWhatTheXmlLacksAndStaysUntilItIsFilled()
+        {
+            var submitter = new InternetSubmitter();
+            var state = (InternetSubmitterWizardState)submitter.GetState();
+            var option = new EFileOption(new EFileOptionWS { SpecID = 70, Format = "WEBSITE UPLOAD AUTOMATIC", TaxType = "NewHire", SubType = "Monthly", JurisdictionAbbr = "NY" });
+            state.FilingInfo = new FilingInfo { SpecGroup = new SpecGroup("NewHire", "Monthly", "NY") { JurisdictionName = "New York" }, InputXML = payroll, RegistrationInfo = registration,
+                EFileOptions = new[] { option }, SelectedEFileOption = option };
+            var page = Assert.IsType<LoginInformation>(submitter.GetNext("FilingOption"));
+            using (var form = new Form())
+            {
+                form.Controls.Add(page);
+                form.Show();
+                page.WizLoadState(state);
+                page.WizSetupPage(NavigationDirection.Next);
+                Assert.Equal(new[] { "Login ID", "Password" }, page.Controls.OfType<Label>().Where(l => l.Visible && l.Name.StartsWith("lbField")).Select(l => l.Text).OrderBy(t => t));
+                TextBox[] fields = page.Controls.OfType<TextBox>().Where(t => t.Visible).ToArray();
+                Assert.Equal(2, fields.Length);
+
+                fields[0].Text = "quill77";
+                Answer(DialogResult.OK);
+                Assert.False(page.WizLeavingPage(NavigationDirection.Next));
+                fields[1].Text = "s3cret";
+                Assert.True(page.WizLeavingPage(NavigationDirection.Next));
+                Assert.Equal(new[] { "12-3456789", "quill77", "s3cret" }, state.NhInputValues.Values.Cast<string>().OrderBy(v => v));
+            }
+        }
+
+        [Fact]
         public void MediaSubmissionBurnsTheFileOntoTheCDAndGivesItsLabels()
         {
             Directory.SetCurrentDirectory(service.DataFolder);
