@@ -19,6 +19,10 @@ namespace Syvetix.WizardControl
 		public WizardPage()
 		{
 			Name = GetType().Name;
+			// The page's window exists before the page adds and sets up its controls: Mono makes
+			// a window early for some of them (a browser when it is made, a text box when it is
+			// shown) and keeps it where the page's window then is.
+			CreateHandle();
 		}
 
 		/// <summary>

@@ -96,6 +96,7 @@ namespace Syvetix.WizardPages
             this.llbInstructions.TabIndex = 26;
             this.llbInstructions.TabStop = true;
             this.llbInstructions.Text = "linkLabel1";
+            this.llbInstructions.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel_LinkClicked);
             // 
             // lbField4
             // 
