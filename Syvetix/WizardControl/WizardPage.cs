@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Syvetix.WizardControl
@@ -70,6 +71,32 @@ namespace Syvetix.WizardControl
 
 		/// <summary>Called once the page is on screen, after WizPerformPageAction.</summary>
 		public virtual void WizPerformDelayedAction() { }
+
+		/// <summary>
+		/// A control that joins the page gets its window at once, since the page has one, and Mono
+		/// moves into it the windows that its visible controls made before; a hidden one (a browser
+		/// makes its window when it is made) is added to it again, which moves its window in.
+		/// </summary>
+		protected override void OnControlAdded(ControlEventArgs e)
+		{
+			base.OnControlAdded(e);
+			TakeInWindows(e.Control);
+		}
+
+		private static void TakeInWindows(Control parent)
+		{
+			foreach (Control child in parent.Controls.Cast<Control>().ToArray())
+			{
+				if (parent.IsHandleCreated && child.IsHandleCreated && !child.Visible)
+				{
+					int index = parent.Controls.GetChildIndex(child);
+					parent.Controls.Remove(child);
+					parent.Controls.Add(child);
+					parent.Controls.SetChildIndex(child, index);
+				}
+				TakeInWindows(child);
+			}
+		}
 
 		internal void Attach(WizardControl control)
 		{
