@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Syvetix.EFP
 {
@@ -46,9 +47,9 @@ namespace Syvetix.EFP
                     {
                         var stringValue = (string)item["Value"];
                         decimal decimalValue;
-                        // TryParse uses the current culture, so "1,5" is read differently in an
-                        // en-US culture than in a de-DE one.
-                        if (decimal.TryParse(stringValue, out decimalValue))
+                        // TryParse uses the invariant culture, so "1.5" is read the same in an
+                        // en-US culture as in a de-DE one.
+                        if (decimal.TryParse(stringValue, NumberStyles.Number, CultureInfo.InvariantCulture, out decimalValue))
                         {
                             return decimalValue;
                         }
