@@ -453,8 +453,8 @@ return BuildEFiles(dataProvider, submissionType, sourceWorkspaceType, atlasID, r
             //If there is some sort of error the error logs should be cleared and added onto with errors and not warnings - you won't be able to run this validation any other way!
             if (allErrorsToConsider.Count > 0) { allWarnings.ForEach(e => result.Errors.Remove(e)); }
 
-            //Throw if there are any blocking warnings
-            if (allWarnings.Count > 0)
+            //Throw if there are any blocking warnings and no errors to return
+            if (allErrorsToConsider.Count == 0 && allWarnings.Count > 0)
             {
                 string errorsFound = "\r\nErrors found:\r\n";
                 foreach (EFPError error in allWarnings)
