@@ -195,9 +195,9 @@ namespace Syvetix.EFP
 				// this negated value. The signs of both steps must be kept together when either is
 				// changed.
 				var creditLiability = -dataProvider.TotalPaymentHistory(companyId, atlasType, "Credit", null);
-				// The additional assessment liability is not in this sum. It is reported only as
+				// The additional assessment liability is in this sum. It is also reported as
 				// its own line below.
-				var totalAmountDue = unemploymentTaxLiability + workForceEnhancementLiability + penaltyLiability + interestLiability + previousUnderpaymentLiability - creditLiability;
+				var totalAmountDue = unemploymentTaxLiability + workForceEnhancementLiability + additionalAssessmentLiability + penaltyLiability + interestLiability + previousUnderpaymentLiability - creditLiability;
 				var totalPaymentsMadeDuringPeriod = dataProvider.TotalPaymentHistory(companyId, atlasType, "Unemployment", null);
 				rtnVal.Add(new EFPTotal("Total Employees", dataProvider.CountEmployeesForStateColumn(companyId, alabamaStateAbbreviation, "QuarterlySutaWages"), companyId, TotalType.TotalEmployees));
 				rtnVal.Add(new EFPTotal("Worked On 12th of Month 1", dataProvider.CountEmployeesForStateColumn(companyId, alabamaStateAbbreviation, "WorkedOn12th1"), companyId, TotalType.WorkedOn12th1));
