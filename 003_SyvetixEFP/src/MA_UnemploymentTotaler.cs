@@ -109,7 +109,7 @@ namespace Syvetix.EFP
                 decimal totalWttViaDfml = subTotal - totalCredits;
                 // Unlike the other states, no category is passed here, so payments are taken for
                 // the whole jurisdiction.
-                decimal paymentsTotal = dataProvider.TotalPaymentHistory(companyId, jurisdiction);
+                decimal paymentsTotal = dataProvider.TotalPaymentHistory(companyId, jurisdiction) - totalCurrentQuarterDeferral;
 
                 totals.Add(new EFPTotal("Total Employees", dataProvider.CountEmployeesForStateColumn(companyId, state, "QuarterlySutaWages"), companyId,  TotalType.Quarterly));
                 totals.Add(new EFPTotal("Worked On 12th of Month 1", dataProvider.CountEmployeesForStateColumn(companyId,state, "WorkedOn12th1"), companyId,TotalType.Month1));
