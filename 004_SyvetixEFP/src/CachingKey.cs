@@ -747,10 +747,15 @@ namespace Syvetix.EFP
                 return keys.ToArray();
             }
             // The length is checked against KeyNames, which counts Columns. The column values are
-            // copied into the existing Columns array, so that array's length fixes how many values
-            // the key accepts.
+            // copied into the existing Columns array, which is created to fit when the key has none,
+            // so that array's length fixes how many values the key accepts.
             set
             {
+                if (this.Columns == null && value.Length > 2)
+                {
+                    this.Columns = new string[value.Length - 2];
+                }
+
                 if (value.Length != this.KeyNames.Length)
                 {
                     throw new Exception(String.Format("You attempted to set the KeyValues property array with an array of length {0}, but the array must have a length of {1}.",
