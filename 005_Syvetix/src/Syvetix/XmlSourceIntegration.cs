@@ -99,10 +99,10 @@ namespace Syvetix
             DataTableEx curtable = new DataTableEx();
             Stack tablestack = new Stack();
 
-            // Extract adds these two keys with Dictionary.Add, so a second call on the same
-            // instance throws on the duplicate key before any reading starts.
-            creditReductionMappedNodeNames.Add("ReductionWagesAmount", "FutaTaxableWages");
-            creditReductionMappedNodeNames.Add("ReductionAmount", "CreditReduction");
+            // Extract sets these two keys by index, so a second call on the same instance
+            // simply overwrites them.
+            creditReductionMappedNodeNames["ReductionWagesAmount"] = "FutaTaxableWages";
+            creditReductionMappedNodeNames["ReductionAmount"] = "CreditReduction";
 
             // The progress bars take the stream length as their maximum, so the stream must be
             // seekable and shorter than int.MaxValue bytes; the read loop sets totbar.Value from
@@ -645,7 +645,7 @@ namespace Syvetix
 			{
 				// Any error, including a pop from an empty stack on unbalanced tags, stops
 				// reading, and the rows read so far are still returned.
-				ex.ToString();
+				MagDataSet.WriteIfLogging("Error reading Xml, the data read so far is incomplete: " + ex.Message);
 			}
             MagDataSet.WriteIfLogging("We had " + missingpk.ToString() + " missing/blank primary keys (for speed purposes)");
 			if (MagDataSet.logwriter != null)
