@@ -1133,11 +1133,11 @@ namespace Syvetix.EFP
             if (cachedTotalVendor1099Column.ContainsKey(key))
                 return cachedTotalVendor1099Column[key];
 
-            var firstTotal = GetOverrideTotalForState(companyID, state, "Vendors");
+            var firstTotal = GetOverrideTotalForState(companyID, state, column);
             if (firstTotal != null)
             {
-                cachedTotalVendor1099Column[key] = (int)firstTotal.Value;
-                return (int)firstTotal.Value;
+                cachedTotalVendor1099Column[key] = firstTotal.Value;
+                return firstTotal.Value;
             }
             decimal t = 0;
             foreach (var v in Vendor1099s(companyID, type, state))
