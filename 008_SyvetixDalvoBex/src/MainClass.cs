@@ -776,10 +776,10 @@ namespace Syvetix.DalvoBex
 			{
 				try
 				{
-					// Each package's update key takes only the first character of its version
-					// string. For example, Version 10.0 gives "PTO\GP1", the same key as 1.x. A
+					// Each package's update key takes the major part (before the first '.') of its
+					// version string. For example, Version 10.0 gives "PTO\GP10". A
 					// package that throws here is logged and skipped.
-					frc.AddFileRequest(installpack.Path, @"PTO\GP"+installpack.Version.ToString()[0]);
+					frc.AddFileRequest(installpack.Path, @"PTO\GP"+installpack.Version.ToString().Split('.')[0]);
 				}
 				catch (Exception err)
 				{
