@@ -414,10 +414,9 @@ namespace Syvetix
             DataRow compRow = mds.CompanyInfoTable.NewRow();
 
             compRow["CompanyID"] = companyId;
-            // This throws KeyNotFoundException when the filer options have no CompanyName. The
-            // exception happens outside this method's try, so it reaches the catch in Extract and
-            // the 941, state and new-hire steps are skipped.
-            compRow["CompanyName"] = filerOptions["CompanyName"].ToString().ToString().Replace("<", "").Replace(">", "").Replace("+", "")
+            // When the filer options have no CompanyName, the name starts empty, so the database
+            // name is used below.
+            compRow["CompanyName"] = (filerOptions.ContainsKey("CompanyName") ? filerOptions["CompanyName"] : "").ToString().Replace("<", "").Replace(">", "").Replace("+", "")
                 .Replace("-", "").Replace("/", "").Replace("*", "").Replace("^", ""); ;
 
             try
@@ -548,7 +547,7 @@ namespace Syvetix
                         row["MonthlyDepositorIndicator"] = compInfo.MonthlyDepositorIndicator;
                         row["AdditionalTaxableMedicareWagesTips"] = compInfo.AdditionalTaxableMedicareWagesTips.ToString("F2");
                         row["AdditionalTaxOnMedicareWagesTips"] = compInfo.AdditionalTaxOnMedicareWagesTips.ToString("F2");
-                        row["AdditionalMedicareTaxRate"] = compInfo.AdditionalMedicareTaxRate.ToString("F2");
+                        row["AdditionalMedicareTaxRate"] = compInfo.AdditionalMedicareTaxRate.ToString("F3");
                         row["OtherAdjustment"] = "0";
                         row["FractionOfCentsAdjustment"] = "0";
                         row["AdvancedEICPayments"] = "0";
@@ -1123,7 +1122,7 @@ namespace Syvetix
                         case "USA-FED-MEDI2":
                             {
                                 // The rate is set only when a USA-FED-MEDI2 row is present.
-                                // Otherwise it stays 0, and the dataset gets "0.00".
+                                // Otherwise it stays 0, and the dataset gets "0.000".
                                 AdditionalMedicareTaxRate = 0.009M;
                                 AdditionalTaxableMedicareWagesTips = dr.GetDecimal("TotalTaxableWages");
                                 AdditionalTaxOnMedicareWagesTips = dr.GetDecimal("TotalWithheld");
