@@ -403,7 +403,7 @@ namespace Syvetix
                 while ((cur = sr.ReadLine()) != null)
                 {
                     // Any line beginning with "GO" ends a batch and is itself dropped. Text after
-                    // the last GO is never added, so a file with no GO line runs nothing.
+                    // the last GO is added as a final batch once the file has been read.
                     if (cur.StartsWith("GO"))
                     {
                         sql.Add(sb);
@@ -414,6 +414,7 @@ namespace Syvetix
                         sb += cur + "\n";
                     }
                 }
+                if (sb.Trim().Length > 0) sql.Add(sb);
                 
             }
 
@@ -829,50 +830,53 @@ namespace Syvetix
             //invoke a SqlDataReader to read the whole table
             SqlDataReader dataReader;
 
-            SqlCommand dataCommand = new SqlCommand(dataString,
-                (SqlConnection)SqlUtils.GetNewConnection(connectstring));
-
-            dataCommand.CommandTimeout = 120;
-
-            dataReader = dataCommand.ExecuteReader();
-
-            // get a memory stream that feeds our tab data into a compressed stream
-            MemoryStream mStream = new MemoryStream();
-
-            StreamWriter writer = new StreamWriter(mStream);
-
-            //write out fields names across the first row, with a tab between columns
-            for (int i = 0; i < dataReader.FieldCount; i++)
+            using (SqlConnection dataCon = SqlUtils.GetNewConnection(connectstring))
+            using (SqlCommand dataCommand = new SqlCommand(dataString, dataCon))
             {
-                writer.Write(dataReader.GetName(i));
-                if (i < dataReader.FieldCount - 1) writer.Write("\t");
-            }
+                dataCommand.CommandTimeout = 120;
 
-            writer.WriteLine();
-
-            //write the actual data, with a tab between fields
-            while (dataReader.Read())
-            {
-                for (int i = 0; i < dataReader.FieldCount; i++)
+                using (dataReader = dataCommand.ExecuteReader())
                 {
-                    // NULL values come out as empty text, and a tab or newline inside a value is
-                    // written unescaped.
-                    writer.Write(dataReader.GetValue(i).ToString());
-                    if (i < dataReader.FieldCount - 1) writer.Write("\t");
+
+                    // get a memory stream that feeds our tab data into a compressed stream
+                    MemoryStream mStream = new MemoryStream();
+
+                    StreamWriter writer = new StreamWriter(mStream);
+
+                    //write out fields names across the first row, with a tab between columns
+                    for (int i = 0; i < dataReader.FieldCount; i++)
+                    {
+                        writer.Write(dataReader.GetName(i));
+                        if (i < dataReader.FieldCount - 1) writer.Write("\t");
+                    }
+
+                    writer.WriteLine();
+
+                    //write the actual data, with a tab between fields
+                    while (dataReader.Read())
+                    {
+                        for (int i = 0; i < dataReader.FieldCount; i++)
+                        {
+                            // NULL values come out as empty text, and a tab or newline inside a value is
+                            // written unescaped.
+                            writer.Write(dataReader.GetValue(i).ToString());
+                            if (i < dataReader.FieldCount - 1) writer.Write("\t");
+                        }
+                        writer.WriteLine();
+                    }
+
+                    dataReader.Close();
+
+                    // Closing the writer flushes the buffered text into mStream; ToArray still works on a
+                    // closed MemoryStream.
+                    writer.Close();
+
+                    byte[] retVal = SyveTix.Utils.CompressToBytes(mStream.ToArray());
+                    mStream.Close();
+
+                    return retVal;
                 }
-                writer.WriteLine();
             }
-
-            dataReader.Close();
-
-            // Closing the writer flushes the buffered text into mStream; ToArray still works on a
-            // closed MemoryStream.
-            writer.Close();
-
-            byte[] retVal = SyveTix.Utils.CompressToBytes(mStream.ToArray());
-            mStream.Close();
-
-            return retVal;
 
         }
 
