@@ -164,7 +164,8 @@ namespace Syvetix
 			using ( var con = new System.Data.SqlClient.SqlConnection ( ConnectionString ) )
 			{
 				con.Open ();
-				var sc = new System.Data.SqlClient.SqlCommand ( strCommand.ToString (), con );
+				var tx = con.BeginTransaction ();
+				var sc = new System.Data.SqlClient.SqlCommand ( strCommand.ToString (), con, tx );
 				sc.Parameters.AddWithValue ( "@partition", Partition.ToString () );
 				sc.Parameters.AddWithValue ( "@companyId", (object)CompanyID ?? DBNull.Value );
 				for ( int i = 0; i < keys.Length; i++ )
@@ -173,6 +174,7 @@ namespace Syvetix
 					sc.Parameters.AddWithValue ( "@value" + i, (object)values[i] ?? DBNull.Value );
 				}
 				sc.ExecuteNonQuery ();
+				tx.Commit ();
 			}
 		}
 
@@ -187,8 +189,8 @@ namespace Syvetix
 		public bool DateRangeFiling { get { return filingType == FilingTypes.DateRange; } }
 
 		/// <summary>
-		/// Returns the last day of the chosen period. Monthly filing and an unset filing type fall
-		/// through to the exception.
+		/// Returns the last day of the chosen period. An unset filing type falls through to the
+		/// exception.
 		/// </summary>
 		public DateTime ReportingDate
 		{
@@ -213,6 +215,7 @@ namespace Syvetix
 						}
 						rdS += ReportingYear.ToString ();
 						return DateTime.Parse ( rdS );
+					case FilingTypes.Monthly:
 					case FilingTypes.DateRange:
 						return EndingDate;
 				}

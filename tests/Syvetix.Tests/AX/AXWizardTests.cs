@@ -68,7 +68,7 @@ namespace Syvetix.Tests.AX
             aws.FilingType = FilingTypes.DateRange;
             Assert.Equal(new DateTime(2026, 5, 15), aws.ReportingDate);
             aws.FilingType = FilingTypes.Monthly;
-            Assert.Throws<Exception>(() => aws.ReportingDate);
+            Assert.Equal(new DateTime(2026, 5, 15), aws.ReportingDate);
 
             var accounts = new List<SutaInfo> { new SutaInfo("NY", "1", 12800, 1, 1, 1), new SutaInfo("CA", "2", 7000, 1, 1, 2), new SutaInfo("MA", "3", 15000, 1, 1, 3) };
             accounts.Sort();
