@@ -90,6 +90,7 @@ namespace Syvetix
             using (SqlConnection openCon = new SqlConnection(axs.ConnectionString))
             {
                 openCon.Open();
+                bool hasPayPeriod = false;
                 // we need to get the last pay period of the company
                 using (SqlCommand lastPayPeriod = new SqlCommand("GSGetLastPayPeriod", openCon))
                 {
@@ -101,6 +102,7 @@ namespace Syvetix
                         if (reader.Read())
                         {
                             vdrfi.FillDateRangeInfo(reader.GetDate("PERIODSTARTDATE"), reader.GetDate("PERIODENDDATE"));
+                            hasPayPeriod = true;
                             // we should get the last pay period end date
                             this.LastPayPeriodEnd = vdrfi.LastPeriod.To;
                             // now get the last pay perriod start date
@@ -113,8 +115,9 @@ namespace Syvetix
                 }
                 // The counts read the From and To values set by FillDateRangeInfo. If the pay
                 // period query returns no row, LastPeriod and both half-month ranges keep their
-                // default dates.
-                vdrfi.FillDataRangeEmployeeCounts(openCon, axs.Partition, axs.CompanyID);
+                // default dates, and no counts are run, so every count stays at zero.
+                if (hasPayPeriod)
+                    vdrfi.FillDataRangeEmployeeCounts(openCon, axs.Partition, axs.CompanyID);
             }
             validFilings.Add(vdrfi);
         }
