@@ -109,11 +109,10 @@ namespace Syvetix
 					sc.Open ();
 					using ( var cmd = new System.Data.SqlClient.SqlCommand ( SprocName, sc ) )
 					{
-						// Going back one day from the quarter start and then forward three months
-						// lands on the period end. For example, 1 January becomes 31 December of
-						// the prior year, then 31 March, because AddMonths clamps to the month's
-						// last day. For a yearly filing this covers only the last quarter.
-						DateTime dtEnding = BeginningDate.AddDays ( -1 ).AddMonths ( 3 );
+						// Going forward three months from the quarter start and then back one day
+						// lands on the period end. For example, 1 January becomes 1 April, then
+						// 31 March. For a yearly filing this covers only the last quarter.
+						DateTime dtEnding = BeginningDate.AddMonths ( 3 ).AddDays ( -1 );
 						cmd.CommandType = System.Data.CommandType.StoredProcedure;
 						cmd.Parameters.AddWithValue ( "@BeginDate", BeginningDate );
 						cmd.Parameters.AddWithValue ( "@EndDate", dtEnding );
@@ -132,6 +131,7 @@ namespace Syvetix
 				}
 				// The grid is bound to the shared list instance, so the rows and the SutaInfo
 				// items stay the same objects.
+				dgvSutaInfo.DataSource = null;
 				dgvSutaInfo.DataSource = sutaInfo;
 				CheckAndHighlightIncorrectWageBases ();
 			}
