@@ -749,7 +749,13 @@ namespace Syvetix.WizardPages
 			{
 				try
 				{
-					int batchId = SSNVBatchID;
+					int batchId = (int)o;
+
+					//if the batch was cancelled or replaced by a newer one, stop
+					if(batchId != SSNVBatchID)
+					{
+						break;
+					}
 
 					//if this show buttons, the user cancelled; stop
 					if(bVerify.Enabled && bVerify.Visible)
