@@ -34,6 +34,7 @@ namespace Syvetix.Diskette
 			ws= (DisktetteSubmitterWizState)this.State;
 			labIntro.Text = "The " +  ws.FilingInfo.JurisdictionName + " government will accept your e-file submission on multiple types of media (diskette, CD, etc.).  Use the drop down box below to select your preferred method and press the next button to continue.";
 			comboMedia.Items.Clear();
+			lookup.Clear();
 			if(ws.FilingInfo.EFileOptions!=null)
 			{
 				foreach(EFileOption efo in ws.FilingInfo.EFileOptions)
