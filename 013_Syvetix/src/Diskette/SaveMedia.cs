@@ -251,7 +251,16 @@ namespace Syvetix.Diskette
 				catch
 				{}
 			}
-			CopyFile(inpath + infile, outpath + infile);
+			try
+			{
+				CopyFile(inpath + infile, outpath + infile);
+			}
+			catch (Exception excopy)
+			{
+				MessageBox.Show("Your file could not be saved to " + ws.mediatext + ".  Please ensure that a properly formatted " + ws.mediatext + " with enough free space is in your " +
+					outpath + " drive and try again.  More information: " + excopy.Message, "Save Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			this.saved = true;
 			MessageBox.Show("Your files were successfully saved to Diskette", "Save Successful", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
@@ -282,7 +291,7 @@ namespace Syvetix.Diskette
 						catch(Exception exread)
 						{
 							exread.ToString();
-							break;
+							throw;
 						}
 					}
 				}
@@ -326,9 +335,17 @@ namespace Syvetix.Diskette
 		{
 			try
 			{
-				MessageBox.Show("Your files were successfully burned to CD", "Burn Successful", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+				if (status != 0)
+				{
+					Logger.WriteToLog("Burn to CD completed with status " + status.ToString());
+					MessageBox.Show("Your file could not be burned to CD.  Please ensure that you have a blank, recordable CD-ROM in your drive and try again.", "Could not burn CD", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+				}
+				else
+				{
+					MessageBox.Show("Your files were successfully burned to CD", "Burn Successful", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+					this.saved = true;
+				}
 				this.pbSaved.Visible = false;
-				this.saved = true;
 				Directory.SetCurrentDirectory(currentDir);
 				this.Cursor = Cursors.Default;
 			}
