@@ -17,6 +17,7 @@ namespace Syvetix.Diskette
 		private System.Windows.Forms.Label labDesc;
 		private TransmittalScreen ts;
         private System.Windows.Forms.LinkLabel linkGreen;
+		private bool ownsScreen;
 
 		private System.ComponentModel.Container components;
 
@@ -64,11 +65,13 @@ namespace Syvetix.Diskette
             if (ts == null)
             {
                 ts = new TransmittalScreen(SpecID, InputXML);
+                ownsScreen = true;
             }
             if (ts.HaveForm)
             {
                 this.linkGreen.Visible = true;
                 this.linkGreen.Text = "Partially Completed Form";
+                this.linkGreen.LinkArea = new System.Windows.Forms.LinkArea(0, this.linkGreen.Text.Length);
             }
             else
             {
@@ -86,6 +89,10 @@ namespace Syvetix.Diskette
 				if (components != null)
 				{
 					components.Dispose();
+				}
+				if (ownsScreen && ts != null)
+				{
+					ts.Dispose();
 				}
 			}
 			base.Dispose(disposing);
@@ -195,6 +202,10 @@ namespace Syvetix.Diskette
 			this.ws = (DisktetteSubmitterWizState)this.State;
 
 			this.SuspendLayout();	
+			while(this.pTransForms.Controls.Count > 0)
+			{
+				this.pTransForms.Controls[0].Dispose();
+			}
 			for(int i = 0; i < this.ws.FilingInfo.TransmittalFormInfos.Count; i++)
 			{
 				TransmittalFormInfo tfi = (TransmittalFormInfo)this.ws.FilingInfo.TransmittalFormInfos[i];
