@@ -249,6 +249,7 @@ namespace Syvetix.EEO
                         // The first entry in the dictionary's enumeration order becomes the main
                         // location when EEOPrimaryLocationID matches no worksite.
                         es.MultiLocations.Remove(mainlocation.LocationID);
+                        es.PrimaryLocation = mainlocation.LocationID;
                         mainlocation.LocationID = "PRIMARY";
                     }
                     // mainlocation stays null only when no worksites were read. In that case no
