@@ -103,7 +103,7 @@ namespace Syvetix.StandAloneFiler
 
                 // stateAbbr is computed the same way as in the 94x writer but is never used here.
                 string stateAbbr = totRow.TotalName.Substring(totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') + 1 : totRow.TotalName.Length - 1, Math.Max(totRow.TotalName.IndexOf(']',
-                    totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - 1, 0));
+                    totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - (totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - 1, 0));
 
                 totalElement.Add(new XAttribute("Name", tempOverallTotalName));
                 // Writes the raw unformatted value. There is no currency formatting and no merged
