@@ -222,7 +222,7 @@ namespace Syvetix.StandAloneFiler
 		}
 
 		/// <summary>
-		/// Downloads the automation script for the first option's spec and writes it to the output
+		/// Downloads the automation script for the selected option's spec and writes it to the output
 		/// directory. It then reads values saved earlier in WebAutomater.xml and fills
 		/// WebAutomaterParams with every value already known. Returns true when user input is still
 		/// needed.
@@ -230,9 +230,8 @@ namespace Syvetix.StandAloneFiler
 		private bool GetSutaParameters() {
 			InternetSubmitterWizardState ws=(InternetSubmitterWizardState)wizardState;			
 			com.syvetix.www2.PeldaRel gss=new Syvetix.StandAloneFiler.com.syvetix.www2.PeldaRel();
-			// This uses EFileOptions[0], not the selected option; an empty option array throws
-			// here.
-			byte[] b=gss.GetSutaAutoSpec("YOUR-SERVICE-PASSWORD",ws.FilingInfo.EFileOptions[0].SpecID);
+			// This uses the selected option's spec.
+			byte[] b=gss.GetSutaAutoSpec("YOUR-SERVICE-PASSWORD",ws.FilingInfo.SelectedEFileOption.SpecID);
 
 			// OutputDirectory is concatenated directly, so it must end with a path separator.
 			string instructionsFileName=ws.FilingInfo.OutputDirectory+"WebAutomaterScript.xml";
@@ -631,7 +630,10 @@ namespace Syvetix.StandAloneFiler
 						Syvetix.GSUtils.Logger.WriteToLog(e,"Error using the Advanced Mode Editor after registering OCX.");
 						throw new Exception("An error occurred while using the Advanced Mode Editor.",e);
 					}
-				}					
+				} else {
+					Syvetix.GSUtils.Logger.WriteToLog(comex,"Error using the Advanced Mode Editor.");
+					throw new Exception("An error occurred while using the Advanced Mode Editor.",comex);
+				}
 			} catch (Exception e) {
 				Syvetix.GSUtils.Logger.WriteToLog(e,"Error using the Advanced Mode Editor.");
 				throw new Exception("An error occurred while using the Advanced Mode Editor.",e);
