@@ -160,11 +160,13 @@ namespace Syvetix.Submitter.CommonPages
 					{
 						linktext = linktext == null || linktext.Trim() == string.Empty ? url.Trim() : linktext.Trim();
 						ll.Text = ll.Text.Replace(match.Groups["all"].Value, linktext);
-						// Every occurrence of the display text gets this url, including copies
-						// that were plain text. Starting at start+1 finds each occurrence once.
+						// Every occurrence of the display text not already inside a link gets this
+						// url, including copies that were plain text. Starting at start+1 finds each
+						// occurrence once.
 						int start = ll.Text.IndexOf(linktext);
 						do{
-							ll.Links.Add(start, linktext.Length,  url.Trim());
+							if(!OverlapsLink(ll, start, linktext.Length))
+								ll.Links.Add(start, linktext.Length,  url.Trim());
 							start = ll.Text.IndexOf(linktext, start+1);
 						}while(start != -1);
 					}
@@ -176,6 +178,16 @@ namespace Syvetix.Submitter.CommonPages
 			}
 		
 			
+		}
+
+		private static bool OverlapsLink(LinkLabel ll, int start, int length)
+		{
+			foreach(LinkLabel.Link link in ll.Links)
+			{
+				if(start < link.Start + link.Length && link.Start < start + length)
+					return true;
+			}
+			return false;
 		}
 
 		/// <summary>
