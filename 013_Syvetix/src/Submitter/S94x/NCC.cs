@@ -153,6 +153,7 @@ namespace Syvetix.Submitter.S94x
       panMultiCompanyNCC.Visible = false;
       WizButtonsEnableNext();
 
+      panMultiCompanyNCC.Controls.Clear();
       MultiCompanySetup();//also populates BNCsForUpdate
       GetNCCs();
       panMultiCompanyNCC.Visible = true;
@@ -313,6 +314,9 @@ namespace Syvetix.Submitter.S94x
       catch (Exception e)
       {
         Logger.WriteToLog(e, "Error getting companies for NCC stuff with multi-company.");
+        BNCsForUpdate = new UpdatedBusinessNameControlCode[0];
+        lbError.Text = "The companies for your Name Control Codes could not be loaded.  Please try again later.";
+        WizButtonsDisableNext();
       }
       return false;
     }
