@@ -168,6 +168,7 @@ namespace Syvetix.WizardPages
 		}
 		private void bGo_Click(object sender, System.EventArgs e) {
 			InternetFiler ifiler=null;
+			if (ws.FilingInfo==null) return;
 			//Discover Instance
 			if (ws.FilingInfo.TaxType.IndexOf("1099")!=-1) {
 				ifiler=new FIREInternetFiler(ws.FilingInfo.RepDate,FIREInternetFiler.Type.Form1099);
