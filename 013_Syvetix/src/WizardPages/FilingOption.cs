@@ -56,6 +56,15 @@ namespace Syvetix.WizardPages
             //动态创建所有submission options
             const int xIndent = 10;
 			const int yIndent = 10;
+			for (int i = this.Controls.Count - 1; i >= 0; i--)
+			{
+				Control old = this.Controls[i];
+				if (old is RadioButton || old is Label)
+				{
+					this.Controls.RemoveAt(i);
+					old.Dispose();
+				}
+			}
 			int curY = yIndent;
 			Hashtable formats = new Hashtable();
 			foreach (EFileOption opt in ws.FilingInfo.EFileOptions)
