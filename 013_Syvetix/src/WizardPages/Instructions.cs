@@ -238,7 +238,8 @@ namespace Syvetix.WizardPages
             for (int i = 0; i < instructionLinks.Count; i++)
             {
                 DisplayLink _displayLink = instructionLinks[i];
-                int _start = instruction.IndexOf(_displayLink.RawDisplayText);
+                int _start = instruction.IndexOf(_displayLink.RawDisplayText,
+                    i == 0 ? 0 : _startOfLinks[i - 1] + instructionLinks[i - 1].RawDisplayText.Length);
                 _startOfLinks.Add(_start);
             }
 
