@@ -49,6 +49,14 @@ namespace Syvetix.WizardPages{
 		public override void WizSetupPage(NavigationDirection nd)
 		{
 			InternetSubmitterWizardState state = (InternetSubmitterWizardState)State;
+			if(paramControls != null)
+			{
+				foreach(LoginParameter old in paramControls)
+				{
+					Controls.Remove(old);
+					old.Dispose();
+				}
+			}
 			paramControls = new ArrayList(state.waAllParms.Count);
 			SuspendLayout();
 			for(int i = 0, j = 0; i < state.waAllParms.Count; i++)
