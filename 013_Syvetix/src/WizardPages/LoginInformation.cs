@@ -246,6 +246,8 @@ namespace Syvetix.WizardPages
             // Values are collected afresh on every entry to the page. Reset adds the prefilled
             // values and WizLeavingPage adds the typed ones.
             ws.NhInputValues = new Hashtable();
+            fieldsUsed = 0;
+            join.Clear();
             Reset();
         }
 		
@@ -343,9 +345,11 @@ namespace Syvetix.WizardPages
             }
             catch(ApplicationException exc)
             {
-                // Reached when the extract file has no company name. It is only logged, so the
-                // page stays as far as it got with no error shown.
+                // Reached when the extract file has no company name. It is logged and an error is
+                // shown.
                 Logger.WriteToLog(exc, "The user didn't fill in some information on the plugin page.");
+                SetError("No company name was found in the extract file.  Contact " +
+                    GeneralProperties.GlobalThemeInfo.SupportName + " for help");
             }
             catch(SystemException excep)
             {
