@@ -217,6 +217,7 @@ namespace Syvetix.WizardPages
             this.isError = false;
             filename = this.ws.FilingInfo.GetTotalsFile();
             this.lkPrint.Text = "Print Totals";
+            this.lksaveTotals.Text = "Save Totals";
 
             // Details are offered only when there is at least one employee.
             if (((SubmitterWizardState)this.State).FilingInfo.TotalEmployees > 0)
