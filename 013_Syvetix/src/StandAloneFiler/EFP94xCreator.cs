@@ -255,7 +255,7 @@ namespace Syvetix.StandAloneFiler
             // result is empty. A '[' with no ']' makes the length 0 and also gives an empty
             // result.
             string stateAbbr = totRow.TotalName.Substring(totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') + 1 : totRow.TotalName.Length - 1, Math.Max(totRow.TotalName.IndexOf(']',
-                totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - 1, 0));
+                totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - (totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - 1, 0));
 
             if (!collatedStates.Contains(stateAbbr) && stateAbbr != string.Empty)
                 collatedStates.Add(stateAbbr);
