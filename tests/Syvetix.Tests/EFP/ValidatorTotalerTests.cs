@@ -180,6 +180,21 @@ namespace Syvetix.Tests.EFP
             Assert.Equal(mismatch ? new[] { expected } : new string[0], errors.Select(e => e.Message));
         }
 
+        [Fact]
+        public void MNUnemploymentTotalerAddsTheAdditionalAssessmentToTheAmountDue()
+        {
+            var data = Data(C1 + @"<CompanyState State='MN'><SutaTaxRate Value='0.01'/></CompanyState>"
+                + Liability("US-MN", "Unemployment", "Employer", 300) + Liability("US-MN", "Unemployment", "Workforce Enhancement Fee", 10)
+                + Liability("US-MN", "Unemployment", "Additional Assessment", 42)
+                + "<PaymentHistory Jurisdiction='US-MN' Type='Unemployment' PaymentDate='2026-04-20' PaymentAmount='352'/></Company>");
+            var errors = new List<EFPError>();
+
+            var totals = Totals(new MN_UnemploymentTotaler(), data, "US-MN", Q1End, errors);
+
+            Assert.Equal(new object[] { 42m, 352m }, Of(totals, "Additional Assessment Due", "Total Amount Due"));
+            Assert.Empty(errors);
+        }
+
         // ---- State withholding
 
         [Theory]
