@@ -95,6 +95,16 @@ namespace Syvetix.Tests.StandAloneFiler
         }
 
         [Fact]
+        public void APrimaryLocationThatNamesNoWorksiteMakesTheFirstWorksiteTheHeadquarters()
+        {
+            FilingInfo fi = Build(d => d.Descendants("EEOPrimaryLocationID").Single().SetAttributeValue("Value", "nowhere"));
+            Assert.Equal(0, fi.ErrorCount);
+            string[] records = File.ReadAllLines(fi.OutputFile);
+            Assert.Equal("ACME HEAD OFFICE", records[1].Substring(15, 35).Trim());
+            Assert.Equal("0000002", Cells(records[1], 10)[14]);
+        }
+
+        [Fact]
         public void AnEmployeeWithoutEthnicityOrLocationAndAMissingContactAreTheSurveysErrors()
         {
             FilingInfo fi = Build(d => d.Descendants("Employees").Single().Add(Employee("X1", null, "F", "SalesWorkers", "NOWHERE")));
