@@ -9,55 +9,55 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
     
     public partial class PeldaRel {
         
-        private GetWSGarnishmentRegistrationInfoCompletedEventHandler ck;
+        private GetWSGarnishmentRegistrationInfoCompletedEventHandler getWSGarnishmentRegistrationInfoCompleted;
         
-        private GetWSGarnishmentRegistrationInfo2CompletedEventHandler cl;
+        private GetWSGarnishmentRegistrationInfo2CompletedEventHandler getWSGarnishmentRegistrationInfo2Completed;
         
-        private GetGarnishmentRulesCompletedEventHandler cm;
+        private GetGarnishmentRulesCompletedEventHandler getGarnishmentRulesCompleted;
         
-        private GetGarnishmentFeeRulesCompletedEventHandler cn;
+        private GetGarnishmentFeeRulesCompletedEventHandler getGarnishmentFeeRulesCompleted;
         
-        private GetGarnishmentFeeRules2CompletedEventHandler co;
+        private GetGarnishmentFeeRules2CompletedEventHandler getGarnishmentFeeRules2Completed;
         
-        private GetDailyFreqCompletedEventHandler cp;
+        private GetDailyFreqCompletedEventHandler getDailyFreqCompleted;
         
-        private GarnishmentSetup2CompletedEventHandler cq;
+        private GarnishmentSetup2CompletedEventHandler garnishmentSetup2Completed;
         
-        private GarnishmentSetupCompletedEventHandler cr;
+        private GarnishmentSetupCompletedEventHandler garnishmentSetupCompleted;
         
-        private SetGarnishmentsCompletedEventHandler cs;
+        private SetGarnishmentsCompletedEventHandler setGarnishmentsCompleted;
         
-        private SetGarnishmentFeesCompletedEventHandler ct;
+        private SetGarnishmentFeesCompletedEventHandler setGarnishmentFeesCompleted;
         
-        private GetSDUInfoCompletedEventHandler cu;
+        private GetSDUInfoCompletedEventHandler getSDUInfoCompleted;
         
-        private GetAllSDUInfoCompletedEventHandler cv;
+        private GetAllSDUInfoCompletedEventHandler getAllSDUInfoCompleted;
         
-        private GetGarTableDescriptionsCompletedEventHandler cw;
+        private GetGarTableDescriptionsCompletedEventHandler getGarTableDescriptionsCompleted;
         
-        private GetWSSolHistRegistrationInfoCompletedEventHandler cx;
+        private GetWSSolHistRegistrationInfoCompletedEventHandler getWSSolHistRegistrationInfoCompleted;
         
-        private GetAllPSDJurisdictionsCompletedEventHandler cy;
+        private GetAllPSDJurisdictionsCompletedEventHandler getAllPSDJurisdictionsCompleted;
         
-        private OfferLTInfoCompletedEventHandler cz;
+        private OfferLTInfoCompletedEventHandler offerLTInfoCompleted;
         
-        private ReportLTInfoCompletedEventHandler da;
+        private ReportLTInfoCompletedEventHandler reportLTInfoCompleted;
         
-        private GetPaAct32GSLocalTaxCodeMappingsThatRequireAccountNumbersCompletedEventHandler db;
+        private GetPaAct32GSLocalTaxCodeMappingsThatRequireAccountNumbersCompletedEventHandler getPaAct32GSLocalTaxCodeMappingsThatRequireAccountNumbersCompleted;
         
-        private GetAllPaAct32GSLocalTaxCodeMappingsCompletedEventHandler dc;
+        private GetAllPaAct32GSLocalTaxCodeMappingsCompletedEventHandler getAllPaAct32GSLocalTaxCodeMappingsCompleted;
         
-        private GetAllBriefLocalCodes3CompletedEventHandler dd;
+        private GetAllBriefLocalCodes3CompletedEventHandler getAllBriefLocalCodes3Completed;
         
-        private GetAllBriefLocalCodes2CompletedEventHandler de;
+        private GetAllBriefLocalCodes2CompletedEventHandler getAllBriefLocalCodes2Completed;
         
-        private GetCorrectPAEITFromPSDSCompletedEventHandler df;
+        private GetCorrectPAEITFromPSDSCompletedEventHandler getCorrectPAEITFromPSDSCompleted;
         
-        private GetAllBriefLocalCodesCompletedEventHandler dg;
+        private GetAllBriefLocalCodesCompletedEventHandler getAllBriefLocalCodesCompleted;
         
-        private AllowGSLBetaRegistrationCompletedEventHandler dh;
+        private AllowGSLBetaRegistrationCompletedEventHandler allowGSLBetaRegistrationCompleted;
         
-        private GetGSLocalTaxCodesChangedSinceCompletedEventHandler di;
+        private GetGSLocalTaxCodesChangedSinceCompletedEventHandler getGSLocalTaxCodesChangedSinceCompleted;
 
         public PeldaRel() {
             this.Url = System.Configuration.ConfigurationManager.AppSettings["PeldaRelUrl"];

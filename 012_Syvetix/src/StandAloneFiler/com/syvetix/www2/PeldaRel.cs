@@ -27,128 +27,128 @@ namespace Syvetix.StandAloneFiler.com.syvetix.www2 {
         }
         
         public event GetWSGarnishmentRegistrationInfoCompletedEventHandler GetWSGarnishmentRegistrationInfoCompleted {
-            add { UpdateHandler(ref ck, value, true); }
-            remove { UpdateHandler(ref ck, value, false); }
+            add { UpdateHandler(ref getWSGarnishmentRegistrationInfoCompleted, value, true); }
+            remove { UpdateHandler(ref getWSGarnishmentRegistrationInfoCompleted, value, false); }
         }
         
         public event GetWSGarnishmentRegistrationInfo2CompletedEventHandler GetWSGarnishmentRegistrationInfo2Completed {
-            add { UpdateHandler(ref cl, value, true); }
-            remove { UpdateHandler(ref cl, value, false); }
+            add { UpdateHandler(ref getWSGarnishmentRegistrationInfo2Completed, value, true); }
+            remove { UpdateHandler(ref getWSGarnishmentRegistrationInfo2Completed, value, false); }
         }
         
         public event GetGarnishmentRulesCompletedEventHandler GetGarnishmentRulesCompleted {
-            add { UpdateHandler(ref cm, value, true); }
-            remove { UpdateHandler(ref cm, value, false); }
+            add { UpdateHandler(ref getGarnishmentRulesCompleted, value, true); }
+            remove { UpdateHandler(ref getGarnishmentRulesCompleted, value, false); }
         }
         
         public event GetGarnishmentFeeRulesCompletedEventHandler GetGarnishmentFeeRulesCompleted {
-            add { UpdateHandler(ref cn, value, true); }
-            remove { UpdateHandler(ref cn, value, false); }
+            add { UpdateHandler(ref getGarnishmentFeeRulesCompleted, value, true); }
+            remove { UpdateHandler(ref getGarnishmentFeeRulesCompleted, value, false); }
         }
         
         public event GetGarnishmentFeeRules2CompletedEventHandler GetGarnishmentFeeRules2Completed {
-            add { UpdateHandler(ref co, value, true); }
-            remove { UpdateHandler(ref co, value, false); }
+            add { UpdateHandler(ref getGarnishmentFeeRules2Completed, value, true); }
+            remove { UpdateHandler(ref getGarnishmentFeeRules2Completed, value, false); }
         }
         
         public event GetDailyFreqCompletedEventHandler GetDailyFreqCompleted {
-            add { UpdateHandler(ref cp, value, true); }
-            remove { UpdateHandler(ref cp, value, false); }
+            add { UpdateHandler(ref getDailyFreqCompleted, value, true); }
+            remove { UpdateHandler(ref getDailyFreqCompleted, value, false); }
         }
         
         public event GarnishmentSetup2CompletedEventHandler GarnishmentSetup2Completed {
-            add { UpdateHandler(ref cq, value, true); }
-            remove { UpdateHandler(ref cq, value, false); }
+            add { UpdateHandler(ref garnishmentSetup2Completed, value, true); }
+            remove { UpdateHandler(ref garnishmentSetup2Completed, value, false); }
         }
         
         public event GarnishmentSetupCompletedEventHandler GarnishmentSetupCompleted {
-            add { UpdateHandler(ref cr, value, true); }
-            remove { UpdateHandler(ref cr, value, false); }
+            add { UpdateHandler(ref garnishmentSetupCompleted, value, true); }
+            remove { UpdateHandler(ref garnishmentSetupCompleted, value, false); }
         }
         
         public event SetGarnishmentsCompletedEventHandler SetGarnishmentsCompleted {
-            add { UpdateHandler(ref cs, value, true); }
-            remove { UpdateHandler(ref cs, value, false); }
+            add { UpdateHandler(ref setGarnishmentsCompleted, value, true); }
+            remove { UpdateHandler(ref setGarnishmentsCompleted, value, false); }
         }
         
         public event SetGarnishmentFeesCompletedEventHandler SetGarnishmentFeesCompleted {
-            add { UpdateHandler(ref ct, value, true); }
-            remove { UpdateHandler(ref ct, value, false); }
+            add { UpdateHandler(ref setGarnishmentFeesCompleted, value, true); }
+            remove { UpdateHandler(ref setGarnishmentFeesCompleted, value, false); }
         }
         
         public event GetSDUInfoCompletedEventHandler GetSDUInfoCompleted {
-            add { UpdateHandler(ref cu, value, true); }
-            remove { UpdateHandler(ref cu, value, false); }
+            add { UpdateHandler(ref getSDUInfoCompleted, value, true); }
+            remove { UpdateHandler(ref getSDUInfoCompleted, value, false); }
         }
         
         public event GetAllSDUInfoCompletedEventHandler GetAllSDUInfoCompleted {
-            add { UpdateHandler(ref cv, value, true); }
-            remove { UpdateHandler(ref cv, value, false); }
+            add { UpdateHandler(ref getAllSDUInfoCompleted, value, true); }
+            remove { UpdateHandler(ref getAllSDUInfoCompleted, value, false); }
         }
         
         public event GetGarTableDescriptionsCompletedEventHandler GetGarTableDescriptionsCompleted {
-            add { UpdateHandler(ref cw, value, true); }
-            remove { UpdateHandler(ref cw, value, false); }
+            add { UpdateHandler(ref getGarTableDescriptionsCompleted, value, true); }
+            remove { UpdateHandler(ref getGarTableDescriptionsCompleted, value, false); }
         }
         
         public event GetWSSolHistRegistrationInfoCompletedEventHandler GetWSSolHistRegistrationInfoCompleted {
-            add { UpdateHandler(ref cx, value, true); }
-            remove { UpdateHandler(ref cx, value, false); }
+            add { UpdateHandler(ref getWSSolHistRegistrationInfoCompleted, value, true); }
+            remove { UpdateHandler(ref getWSSolHistRegistrationInfoCompleted, value, false); }
         }
         
         public event GetAllPSDJurisdictionsCompletedEventHandler GetAllPSDJurisdictionsCompleted {
-            add { UpdateHandler(ref cy, value, true); }
-            remove { UpdateHandler(ref cy, value, false); }
+            add { UpdateHandler(ref getAllPSDJurisdictionsCompleted, value, true); }
+            remove { UpdateHandler(ref getAllPSDJurisdictionsCompleted, value, false); }
         }
         
         public event OfferLTInfoCompletedEventHandler OfferLTInfoCompleted {
-            add { UpdateHandler(ref cz, value, true); }
-            remove { UpdateHandler(ref cz, value, false); }
+            add { UpdateHandler(ref offerLTInfoCompleted, value, true); }
+            remove { UpdateHandler(ref offerLTInfoCompleted, value, false); }
         }
         
         public event ReportLTInfoCompletedEventHandler ReportLTInfoCompleted {
-            add { UpdateHandler(ref da, value, true); }
-            remove { UpdateHandler(ref da, value, false); }
+            add { UpdateHandler(ref reportLTInfoCompleted, value, true); }
+            remove { UpdateHandler(ref reportLTInfoCompleted, value, false); }
         }
         
         public event GetPaAct32GSLocalTaxCodeMappingsThatRequireAccountNumbersCompletedEventHandler GetPaAct32GSLocalTaxCodeMappingsThatRequireAccountNumbersCompleted {
-            add { UpdateHandler(ref db, value, true); }
-            remove { UpdateHandler(ref db, value, false); }
+            add { UpdateHandler(ref getPaAct32GSLocalTaxCodeMappingsThatRequireAccountNumbersCompleted, value, true); }
+            remove { UpdateHandler(ref getPaAct32GSLocalTaxCodeMappingsThatRequireAccountNumbersCompleted, value, false); }
         }
         
         public event GetAllPaAct32GSLocalTaxCodeMappingsCompletedEventHandler GetAllPaAct32GSLocalTaxCodeMappingsCompleted {
-            add { UpdateHandler(ref dc, value, true); }
-            remove { UpdateHandler(ref dc, value, false); }
+            add { UpdateHandler(ref getAllPaAct32GSLocalTaxCodeMappingsCompleted, value, true); }
+            remove { UpdateHandler(ref getAllPaAct32GSLocalTaxCodeMappingsCompleted, value, false); }
         }
         
         public event GetAllBriefLocalCodes3CompletedEventHandler GetAllBriefLocalCodes3Completed {
-            add { UpdateHandler(ref dd, value, true); }
-            remove { UpdateHandler(ref dd, value, false); }
+            add { UpdateHandler(ref getAllBriefLocalCodes3Completed, value, true); }
+            remove { UpdateHandler(ref getAllBriefLocalCodes3Completed, value, false); }
         }
         
         public event GetAllBriefLocalCodes2CompletedEventHandler GetAllBriefLocalCodes2Completed {
-            add { UpdateHandler(ref de, value, true); }
-            remove { UpdateHandler(ref de, value, false); }
+            add { UpdateHandler(ref getAllBriefLocalCodes2Completed, value, true); }
+            remove { UpdateHandler(ref getAllBriefLocalCodes2Completed, value, false); }
         }
         
         public event GetCorrectPAEITFromPSDSCompletedEventHandler GetCorrectPAEITFromPSDSCompleted {
-            add { UpdateHandler(ref df, value, true); }
-            remove { UpdateHandler(ref df, value, false); }
+            add { UpdateHandler(ref getCorrectPAEITFromPSDSCompleted, value, true); }
+            remove { UpdateHandler(ref getCorrectPAEITFromPSDSCompleted, value, false); }
         }
         
         public event GetAllBriefLocalCodesCompletedEventHandler GetAllBriefLocalCodesCompleted {
-            add { UpdateHandler(ref dg, value, true); }
-            remove { UpdateHandler(ref dg, value, false); }
+            add { UpdateHandler(ref getAllBriefLocalCodesCompleted, value, true); }
+            remove { UpdateHandler(ref getAllBriefLocalCodesCompleted, value, false); }
         }
         
         public event AllowGSLBetaRegistrationCompletedEventHandler AllowGSLBetaRegistrationCompleted {
-            add { UpdateHandler(ref dh, value, true); }
-            remove { UpdateHandler(ref dh, value, false); }
+            add { UpdateHandler(ref allowGSLBetaRegistrationCompleted, value, true); }
+            remove { UpdateHandler(ref allowGSLBetaRegistrationCompleted, value, false); }
         }
         
         public event GetGSLocalTaxCodesChangedSinceCompletedEventHandler GetGSLocalTaxCodesChangedSinceCompleted {
-            add { UpdateHandler(ref di, value, true); }
-            remove { UpdateHandler(ref di, value, false); }
+            add { UpdateHandler(ref getGSLocalTaxCodesChangedSinceCompleted, value, true); }
+            remove { UpdateHandler(ref getGSLocalTaxCodesChangedSinceCompleted, value, false); }
         }
     }
 }
