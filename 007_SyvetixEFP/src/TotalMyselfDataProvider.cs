@@ -241,7 +241,7 @@ namespace Syvetix.EFP
         }
 
         // This function should be overriden in derived classes unless Override Total is done
-        public virtual int TotalCompanies()  //#18642 changed from decimal to int
+        public virtual int TotalCompanies()
         {
             // The count is computed once per instance. Any change to Companies after this point is
             // not reflected.
@@ -273,7 +273,6 @@ namespace Syvetix.EFP
         private Dictionary<CompanyKey, int> cachedTotalEmployees = new Dictionary<CompanyKey, int>();
 
         // This function may be overriden in derived classes instead of Employees
-        //#18642 changed from decimal to int
         public virtual int TotalEmployees(string companyID)
         {
             // Results are cached per company, including a null company.
@@ -364,7 +363,7 @@ namespace Syvetix.EFP
 
 
         // This takes into consideration the gross, federal withholding and federal etc types as well
-        public virtual int TotalFederalEmployees(string companyID)  //#18684 changed from decimal to int
+        public virtual int TotalFederalEmployees(string companyID)
         {
             var key = new CompanyKey(companyID);
             if (cachedTotalFederalEmployees.ContainsKey(key))
@@ -461,7 +460,6 @@ namespace Syvetix.EFP
         }
 
         private Dictionary<CompanyStateKey, int> cachedTotalEmployeesForState = new Dictionary<CompanyStateKey, int>();
-        //#18684 changed from decimal to int
         public virtual int TotalEmployeesForState(string companyID, string state)
         {
             var key = new CompanyStateKey(companyID, state);
@@ -1078,7 +1076,7 @@ namespace Syvetix.EFP
         private Dictionary<CompanyKey, int> cachedTotalVendors = new Dictionary<CompanyKey, int>();
 
         // These totals may be overriden if desired
-        public virtual int TotalVendors(string companyID)  //#18684 - Changed from decimal to int 
+        public virtual int TotalVendors(string companyID)
         {
             var key = new CompanyKey(companyID);
             if (cachedTotalVendors.ContainsKey(key))
@@ -1102,7 +1100,7 @@ namespace Syvetix.EFP
         private Dictionary<CompanyStateTypeKey, int> cachedTotalVendor1099s = new Dictionary<CompanyStateTypeKey, int>();
 
         // These totals may be overriden if desired
-        public virtual int TotalVendor1099s(string companyID, string type, string state) //#18684 - Changed from decimal to int
+        public virtual int TotalVendor1099s(string companyID, string type, string state)
         {
             // The type and state together form one cache entry. An empty state and a specific
             // state are cached separately.
@@ -1360,7 +1358,7 @@ namespace Syvetix.EFP
         private Dictionary<string, int> cachedTotalRecipients = new Dictionary<string, int>();
 
         // These totals may be overriden if desired
-        public virtual int TotalRecipients(string companyID) //#18681 - Change from decimal to int
+        public virtual int TotalRecipients(string companyID)
         {
             // A null company is folded into the empty string here. Null and "" therefore share one
             // cache entry.
@@ -1458,7 +1456,7 @@ namespace Syvetix.EFP
         private Dictionary<CompanyStateKey, int> cachedTotalVendor1099Miscs = new Dictionary<CompanyStateKey, int>();
 
         // These totals may be overriden if desired
-        public virtual int Total1099Miscs(string companyID, string state)//#18684 - Changed from decimal to int
+        public virtual int Total1099Miscs(string companyID, string state)
         {
             // The state may be null or empty. Each of those is a distinct cache key from the
             // other.
@@ -1485,7 +1483,6 @@ namespace Syvetix.EFP
 
 
         private Dictionary<CompanyStateKey, int> cachedTotalVendor1099Ints = new Dictionary<CompanyStateKey, int>();
-        //#18684 - Changed from decimal to int
         public virtual int Total1099Ints(string companyID, string state)
         {
             var key = new CompanyStateKey(companyID, state);
@@ -1533,7 +1530,6 @@ namespace Syvetix.EFP
         private Dictionary<CompanyStateKey, int> cachedTotalVendor1099Oids = new Dictionary<CompanyStateKey, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1099Oids(string companyID, string state)
         {
             var key = new CompanyStateKey(companyID, state);
@@ -1557,7 +1553,6 @@ namespace Syvetix.EFP
         private Dictionary<CompanyStateKey, int> cachedTotalVendor1099Patrs = new Dictionary<CompanyStateKey, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1099Patrs(string companyID, string state)
         {
             var key = new CompanyStateKey(companyID, state);
@@ -1581,7 +1576,6 @@ namespace Syvetix.EFP
         private Dictionary<CompanyStateKey, int> cachedTotalVendor1099Ks = new Dictionary<CompanyStateKey, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1099Ks(string companyID, string state)
         {
             var key = new CompanyStateKey(companyID, state);
@@ -1605,7 +1599,6 @@ namespace Syvetix.EFP
         private Dictionary<CompanyStateKey, int> cachedTotalVendor1099Rs = new Dictionary<CompanyStateKey, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1099Rs(string companyID, string state)
         {
             var key = new CompanyStateKey(companyID, state);
@@ -1629,7 +1622,6 @@ namespace Syvetix.EFP
         private Dictionary<CompanyStateKey, int> cachedTotalVendor1099Bs = new Dictionary<CompanyStateKey, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1099Bs(string companyID, string state)
         {
             var key = new CompanyStateKey(companyID, state);
@@ -1653,7 +1645,6 @@ namespace Syvetix.EFP
         private Dictionary<CompanyStateKey, int> cachedTotalVendorW2Gs = new Dictionary<CompanyStateKey, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int TotalW2Gs(string companyID, string state)
         {
             var key = new CompanyStateKey(companyID, state);
@@ -1678,7 +1669,6 @@ namespace Syvetix.EFP
             cachedTotalVendor1099Ss = new Dictionary<string, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1099Ss(string companyID)
         {
             var key = companyID ?? string.Empty;
@@ -1702,7 +1692,6 @@ namespace Syvetix.EFP
             cachedTotalVendor1098Cs = new Dictionary<string, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1098Cs(string companyID)
         {
             var key = companyID ?? string.Empty;
@@ -1726,7 +1715,6 @@ namespace Syvetix.EFP
             cachedTotalVendor1098Es = new Dictionary<string, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1098Es(string companyID)
         {
             var key = companyID ?? string.Empty;
@@ -1749,7 +1737,6 @@ namespace Syvetix.EFP
             cachedTotalVendor1098Ts = new Dictionary<string, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1098Ts(string companyID)
         {
             var key = companyID ?? string.Empty;
@@ -1772,7 +1759,6 @@ namespace Syvetix.EFP
             cachedTotalVendor1042Ss = new Dictionary<string, int>();
 
         // These totals may be overriden if desired
-        //#18684 - Changed from decimal to int
         public virtual int Total1042Ss(string companyID)
         {
             var key = companyID ?? string.Empty;
