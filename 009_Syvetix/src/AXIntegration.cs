@@ -416,7 +416,7 @@ namespace Syvetix
             compRow["CompanyID"] = companyId;
             // When the filer options have no CompanyName, the name starts empty, so the database
             // name is used below.
-            compRow["CompanyName"] = (filerOptions.ContainsKey("CompanyName") ? filerOptions["CompanyName"] : "").ToString().Replace("<", "").Replace(">", "").Replace("+", "")
+            compRow["CompanyName"] = (filerOptions.ContainsKey("CompanyName") ? filerOptions["CompanyName"] : "").Replace("<", "").Replace(">", "").Replace("+", "")
                 .Replace("-", "").Replace("/", "").Replace("*", "").Replace("^", ""); ;
 
             try
