@@ -449,7 +449,7 @@ namespace Syvetix
                                 // The database name is used only when that option is blank after
                                 // trimming. The same characters are stripped from both names.
                                 if (string.IsNullOrEmpty(compRow["CompanyName"].ToString().Trim()))
-                                    compRow["CompanyName"] = dr.GetString("CompanyName").ToString().Replace("<", "").Replace(">", "")
+                                    compRow["CompanyName"] = dr.GetString("CompanyName").Replace("<", "").Replace(">", "")
                                         .Replace("+", "").Replace("-", "").Replace("/", "").Replace("*", "").Replace("^", "");
 
                                 compRow["ReportingDate"] = reportingDate.ToShortDateString();
