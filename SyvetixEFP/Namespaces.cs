@@ -1,4 +1,4 @@
-// Namespaces that files of 003 and 006 name in using lines; they hold no types.
+// Namespaces that this library's files name in using lines; they hold no types.
 namespace TotalMyselfDataProvider
 {
 }
