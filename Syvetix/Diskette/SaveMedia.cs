@@ -281,18 +281,10 @@ namespace Syvetix.Diskette
 
 					while(fsout.Length < fsin.Length)
 					{
-						try
-						{
-							dataread = fsin.Read(data, 0, 1024 * 25);
-							fsout.Write(data, 0, dataread);
-							this.pbSaved.Value += dataread;
-							Application.DoEvents();
-						}
-						catch(Exception exread)
-						{
-							exread.ToString();
-							throw;
-						}
+						dataread = fsin.Read(data, 0, 1024 * 25);
+						fsout.Write(data, 0, dataread);
+						this.pbSaved.Value += dataread;
+						Application.DoEvents();
 					}
 				}
 			}

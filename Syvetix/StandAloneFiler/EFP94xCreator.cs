@@ -254,8 +254,9 @@ namespace Syvetix.StandAloneFiler
             // "GA". With no '[' the start is the last character and the length comes out 0, so the
             // result is empty. A '[' with no ']' makes the length 0 and also gives an empty
             // result.
-            string stateAbbr = totRow.TotalName.Substring(totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') + 1 : totRow.TotalName.Length - 1, Math.Max(totRow.TotalName.IndexOf(']',
-                totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - (totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - 1, 0));
+            int tagStart = totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1;
+            string stateAbbr = totRow.TotalName.Substring(totRow.TotalName.IndexOf('[') >= 0 ? tagStart + 1 : tagStart, Math.Max(totRow.TotalName.IndexOf(']',
+                tagStart) - tagStart - 1, 0));
 
             if (!collatedStates.Contains(stateAbbr) && stateAbbr != string.Empty)
                 collatedStates.Add(stateAbbr);

@@ -102,8 +102,9 @@ namespace Syvetix.StandAloneFiler
                 string tempOverallTotalName = totRow.TotalName.Replace('[', '(').Replace(']', ')');
 
                 // stateAbbr is computed the same way as in the 94x writer but is never used here.
-                string stateAbbr = totRow.TotalName.Substring(totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') + 1 : totRow.TotalName.Length - 1, Math.Max(totRow.TotalName.IndexOf(']',
-                    totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - (totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1) - 1, 0));
+                int tagStart = totRow.TotalName.IndexOf('[') >= 0 ? totRow.TotalName.IndexOf('[') : totRow.TotalName.Length - 1;
+                string stateAbbr = totRow.TotalName.Substring(totRow.TotalName.IndexOf('[') >= 0 ? tagStart + 1 : tagStart, Math.Max(totRow.TotalName.IndexOf(']',
+                    tagStart) - tagStart - 1, 0));
 
                 totalElement.Add(new XAttribute("Name", tempOverallTotalName));
                 // Writes the raw unformatted value. There is no currency formatting and no merged

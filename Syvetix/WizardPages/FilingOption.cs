@@ -56,14 +56,9 @@ namespace Syvetix.WizardPages
             //动态创建所有submission options
             const int xIndent = 10;
 			const int yIndent = 10;
-			for (int i = this.Controls.Count - 1; i >= 0; i--)
+			while (this.Controls.Count > 0)
 			{
-				Control old = this.Controls[i];
-				if (old is RadioButton || old is Label)
-				{
-					this.Controls.RemoveAt(i);
-					old.Dispose();
-				}
+				this.Controls[0].Dispose();
 			}
 			int curY = yIndent;
 			Hashtable formats = new Hashtable();

@@ -53,7 +53,6 @@ namespace Syvetix.WizardPages{
 			{
 				foreach(LoginParameter old in paramControls)
 				{
-					Controls.Remove(old);
 					old.Dispose();
 				}
 			}

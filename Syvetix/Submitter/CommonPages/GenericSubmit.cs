@@ -239,7 +239,7 @@ namespace Syvetix.Submitter.CommonPages
                 GSUtils.Logger.WriteToLog("EFileID: " + (efi.EFileID == null ? "NULL" : efi.EFileID));
 
 				if(!string.IsNullOrEmpty(returnError))
-					throw new UserFriendlyException("Your electronic file was not accepted: " + returnError, new Exception(returnError));
+					throw new UserFriendlyException("Your electronic file was not accepted: " + returnError);
 
 				this.labTrans.Text = "Your file has been transmitted.";
 				this.picTransmit.Visible = true;
