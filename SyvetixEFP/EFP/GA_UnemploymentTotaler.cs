@@ -87,7 +87,7 @@ namespace Syvetix.EFP
                 totals.Add(new EFPTotal("Interest", liabilityInterest, companyId, TotalType.Interest));
                 totals.Add(new EFPTotal("Penalty", liabilityPenalty, companyId, TotalType.Penalty));
                 totals.Add(new EFPTotal("Credit", liabilityCredit, companyId, TotalType.Credits));
-                totals.Add(new EFPTotal("Total Amount Due", liabilityBalance, companyId, TotalType.Credits));
+                totals.Add(new EFPTotal("Total Amount Due", liabilityBalance, companyId, TotalType.NetTaxDue));
 
                 // Validation runs once per company, after that company's totals are added. Any
                 // mismatch is appended to additionalErrors under the company name.

@@ -42,7 +42,7 @@ namespace Syvetix.EFP
                 // is always null here.
                 totals.Add(new EFPTotal("Total 1098s", dataProvider.TotalVendor1099s(companyId, "1098-C", null), companyId, TotalType.Total1098s));
                 totals.Add(new EFPTotal("Gross Proceeds From Sales", dataProvider.TotalVendor1099Column(companyId, "1098-C", null, "GrossProceedsFromSales"), companyId, TotalType.AmountGrossProceedsFromSales));
-                totals.Add(new EFPTotal("Value Of Goods And Service Provided", dataProvider.TotalVendor1099Column(companyId, "1098-C", null, "ValueOfGoodsAndServiceProvided"), companyId, TotalType.AmountValueOfCashContributions));
+                totals.Add(new EFPTotal("Value Of Goods And Service Provided", dataProvider.TotalVendor1099Column(companyId, "1098-C", null, "ValueOfGoodsAndServiceProvided"), companyId, TotalType.Value_Of_Goods_And_Service_Provided));
             }
 
             return totals;

@@ -62,9 +62,7 @@ namespace Syvetix.EFP
                 // are shared with the other form totalers.
                 totals.Add(new EFPTotal("Total 1099s", dataProvider.Total1098Ts(companyId), companyId, TotalType.Empty_166));
 
-                // The column name passed here contains a space, unlike the other column names; it
-                // is passed to the provider exactly as written.
-                totals.Add(new EFPTotal("Amounts Billed For Qualified Tuition And Expenses", dataProvider.Total1098TColumn(companyId, "AmountsBilledForQualified TuitionAndExpenses"), companyId, TotalType.Empty_249));
+                totals.Add(new EFPTotal("Amounts Billed For Qualified Tuition And Expenses", dataProvider.Total1098TColumn(companyId, "AmountsBilledForQualifiedTuitionAndExpenses"), companyId, TotalType.Empty_249));
                 totals.Add(new EFPTotal("Adjustments Made For Prior Year", dataProvider.Total1098TColumn(companyId, "AdjustmentsMadeForPriorYear"), companyId, TotalType.Empty_250));
                 totals.Add(new EFPTotal("Scholarships Or Grants", dataProvider.Total1098TColumn(companyId, "ScholarshipsOrGrants"), companyId, TotalType.Empty_251));
                 totals.Add(new EFPTotal("Adjustments To Scholarships Or Grants For Prior Year", dataProvider.Total1098TColumn(companyId, "AdjustmentsToScholarshipsOrGrantsForPriorYear"), companyId, TotalType.Empty_252));

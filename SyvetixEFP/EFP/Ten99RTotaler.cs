@@ -72,9 +72,7 @@ namespace Syvetix.EFP
                 totals.Add(new EFPTotal("Employee Contributions", dataProvider.Total1099RColumn(companyId, null, "EmployeeContributions"), companyId, TotalType.Empty_202));
                 totals.Add(new EFPTotal("Net Unrealized Appreciation", dataProvider.Total1099RColumn(companyId, null, "NetUnrealizedAppreciation"), companyId, TotalType.Empty_203));
                 totals.Add(new EFPTotal("Other", dataProvider.Total1099RColumn(companyId, null, "Other"), companyId, TotalType.Empty_204));
-                // This line reuses the category of the employee contributions line above, so the
-                // two share one category.
-                totals.Add(new EFPTotal("Total Employee Contributions", dataProvider.Total1099RColumn(companyId, null, "TotalEmployeeContributions"), companyId, TotalType.Empty_202));
+                totals.Add(new EFPTotal("Total Employee Contributions", dataProvider.Total1099RColumn(companyId, null, "TotalEmployeeContributions"), companyId, TotalType.Total_Employee_Contributions));
                 totals.Add(new EFPTotal("Amount Allocable To IRR", dataProvider.Total1099RColumn(companyId, null, "AmountAllocableToIRR"), companyId, TotalType.Empty_207));
                 totals.Add(new EFPTotal("State Distribution", dataProvider.Total1099RColumn(companyId, null, "StateDistribution"), companyId, TotalType.Empty_208));
                 totals.Add(new EFPTotal("State Tax Withheld", dataProvider.Total1099RColumn(companyId, null, "StateTaxWithheld"), companyId, TotalType.Empty_161));

@@ -46,7 +46,7 @@ namespace Syvetix.EFP
                 totals.Add(new EFPTotal("Gross Winnings", dataProvider.TotalW2GColumn(companyId, null, "GrossWinnings"), companyId, TotalType.AmountGrossWinnings));
                 totals.Add(new EFPTotal("Winnings From Identical Wagers", dataProvider.TotalW2GColumn(companyId, null, "WinningsFromIdenticalWagers"), companyId, TotalType.AmountWinningsFromIndenticalWagers));
                 totals.Add(new EFPTotal("Federal Income Tax Withheld", dataProvider.TotalW2GColumn(companyId, null, "FederalIncomeTaxWithheld"), companyId, TotalType.AmountFederalIncomeTaxWithheld));
-                totals.Add(new EFPTotal("Federal Tax Withheld", dataProvider.TotalW2GColumn(companyId, null, "StateTaxWithheld"), companyId, TotalType.AmountFederalIncomeTaxWithheld));
+                totals.Add(new EFPTotal("State Tax Withheld", dataProvider.TotalW2GColumn(companyId, null, "StateTaxWithheld"), companyId, TotalType.State_Tax_Withheld));
             }
 
             return totals;

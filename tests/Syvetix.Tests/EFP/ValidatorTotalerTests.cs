@@ -142,6 +142,24 @@ namespace Syvetix.Tests.EFP
             Assert.Empty(Validate(new Ten42SValidator(), Data(W2Data, "", -1), "1042-S", "US", YearEnd, false));
         }
 
+        // ---- Information returns
+
+        [Fact]
+        public void VendorFormTotalersSumEachColumnUnderItsOwnNameAndType()
+        {
+            var data = Data(C1 + @"<Vendor VendorID='V1'><Form1098T><AmountsBilledForQualifiedTuitionAndExpenses Value='900'/></Form1098T>
+                <FormW2G State='NY'><FederalIncomeTaxWithheld Value='250'/><StateTaxWithheld Value='40'/></FormW2G>
+                <Form1099R State='NY'><EmployeeContributions Value='10'/><TotalEmployeeContributions Value='30'/></Form1099R></Vendor></Company>");
+            Func<IEFPTotaler, List<EFPTotal>> totalsOf = totaler => totaler.GetTotals(data, new FilingInfo { Jurisdiction = "US" }, Start, YearEnd,
+                new List<EFPTotal>(), new List<EFPError>(), new List<LiabilityCheckInfo>(), SourceWorkspaceType.GO);
+
+            Assert.Equal(900m, totalsOf(new Ten98TTotaler()).Single(t => t.TotalName == "Amounts Billed For Qualified Tuition And Expenses").Value);
+            var w2g = totalsOf(new W2GTotaler());
+            Assert.Equal(new object[] { 250m, 40m }, new[] { "Federal Income Tax Withheld", "State Tax Withheld" }.Select(n => w2g.Single(t => t.TotalName == n).Value));
+            foreach (var totals in new[] { w2g, totalsOf(new Ten99RTotaler()) })
+                Assert.Equal(totals.Count, totals.Select(t => t.TypeOfTotal).Distinct().Count());
+        }
+
         // ---- State unemployment (no TX CompanyState, so StateUIValidator skips the wage base web service)
 
         [Theory]
