@@ -88,27 +88,26 @@ namespace Syvetix.StandAloneFiler
         /// </summary>
         private void BuildEfpCoreAndWriteOutputFiles()
         {
-            byte[] returnFileAsBytes = System.IO.File.ReadAllBytes(wizardState.XmlFile);
-            XmlDataProvider dataProvider = new XmlDataProvider(returnFileAsBytes);
-            Syvetix.EFP.SubmissionType submissionTypeEnum = default(Syvetix.EFP.SubmissionType);
-
-            if (wizardState.SubmissionType == "Payment")
-            {
-                submissionTypeEnum = Syvetix.EFP.SubmissionType.PaymentOnly;
-            }
-            else if (wizardState.SubmissionType == "FilingAndPayment")
-            {
-                submissionTypeEnum = Syvetix.EFP.SubmissionType.FilingAndPayment;
-            }
-            else
-            {
-                submissionTypeEnum = Syvetix.EFP.SubmissionType.FilingOnly;
-            }
-             
             var outputDirectory = Path.GetDirectoryName(wizardState.XmlFile);
             // Build the stuff
             try
             {
+                byte[] returnFileAsBytes = System.IO.File.ReadAllBytes(wizardState.XmlFile);
+                XmlDataProvider dataProvider = new XmlDataProvider(returnFileAsBytes);
+                Syvetix.EFP.SubmissionType submissionTypeEnum = default(Syvetix.EFP.SubmissionType);
+
+                if (wizardState.SubmissionType == "Payment")
+                {
+                    submissionTypeEnum = Syvetix.EFP.SubmissionType.PaymentOnly;
+                }
+                else if (wizardState.SubmissionType == "FilingAndPayment")
+                {
+                    submissionTypeEnum = Syvetix.EFP.SubmissionType.FilingAndPayment;
+                }
+                else
+                {
+                    submissionTypeEnum = Syvetix.EFP.SubmissionType.FilingOnly;
+                }
 
                 EFPCore.BuildResult buildResult = EFPCore.BuildForSelfSubmit(dataProvider, submissionTypeEnum, wizardState.AtlasID, wizardState.ReportingPeriodBeginDate, wizardState.ReportingPeriodEndDate, SourceWorkspaceType.BundleWizard);
 

@@ -100,6 +100,25 @@ namespace Syvetix.Tests.StandAloneFiler
                 Assert.True(totals.ShowsErrors);
                 Assert.Equal("No PIN", totals.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single().SubItems[3].Text);
             }
+
+            // A return file that is gone by the time the build starts is an error that the page shows.
+            File.Delete(xml);
+            using (var saf = new Syvetix.StandAloneFiler.StandAloneFiler())
+            {
+                saf.InitForNewBuild(xml, 10, "Filing", "US-SC", "Annual Withholding", "SC WH-1606", "SC Department of Revenue",
+                    new DateTime(2027, 1, 31), new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), "Acme Tools", registration);
+                saf.Show();
+                DateTime until = DateTime.Now.AddSeconds(60);
+                var wizard = saf.Controls.OfType<Syvetix.WizardControl.WizardControl>().Single();
+                while (!(wizard.CurrentPage is ViewTotalsOrErrors))
+                {
+                    Assert.True(DateTime.Now < until, "the build did not end");
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.StartsWith("Unexpected Build Error: Could not find file",
+                    wizard.CurrentPage.Controls.OfType<ListView>().Single().Items[0].SubItems[3].Text);
+            }
         }
 
         [Fact]
