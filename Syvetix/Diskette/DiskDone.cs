@@ -136,12 +136,12 @@ namespace Syvetix.Diskette
 				{
 					return new ChooseMedia();
 				}
-				else if(ws.FilingInfo.SelectedEFileOption.Format.IndexOf("Diskette")!=-1 || ws.FilingInfo.SelectedEFileOption.Format.IndexOf("Tape")!=-1)
+				else if(ws.FilingInfo.SelectedEFileOption.Format.ToUpper().IndexOf("DISKETTE")!=-1 || ws.FilingInfo.SelectedEFileOption.Format.ToUpper().IndexOf("TAPE")!=-1)
 				{
 					ws.mediatype = ws.FilingInfo.SelectedEFileOption.Format;
 					ws.mediatext = "Diskette";
 				}
-				else if(ws.FilingInfo.SelectedEFileOption.Format == "CD")
+				else if(ws.FilingInfo.SelectedEFileOption.Format.Trim().ToUpper() == "CD")
 				{
 					ws.mediatype = "CD";
 					ws.mediatext = "Recordable CD";

@@ -147,7 +147,7 @@ namespace Syvetix.Diskette
 
 			ws = (DisktetteSubmitterWizState)this.State;
 
-			if(ws.mediatype == "Diskette" || ws.mediatype == "Tape")
+			if(ws.mediatype.ToUpper().IndexOf("DISKETTE") != -1 || ws.mediatype.ToUpper().IndexOf("TAPE") != -1)
 			{
 				this.DisketteSave();
 				this.pbSaved.Visible = false;

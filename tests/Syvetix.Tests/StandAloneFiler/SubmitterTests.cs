@@ -225,6 +225,12 @@ namespace Syvetix.Tests.StandAloneFiler
             state.FilingInfo.SelectedEFileOption = state.FilingInfo.EFileOptions[0];
             Assert.IsType<SaveMedia>(submitter.GetNext("ViewFilingInfo"));
             Assert.Equal("Diskette", state.mediatype);
+            state.FilingInfo.SelectedEFileOption = Option("MULTIPLE DISKETTES");
+            submitter.GetNext("ViewFilingInfo");
+            Assert.Equal("MULTIPLE DISKETTES", state.mediatype);
+            state.FilingInfo.SelectedEFileOption = Option(" cd ");
+            submitter.GetNext("ViewFilingInfo");
+            Assert.Equal("CD", state.mediatype);
             Assert.IsType<LabelPage>(submitter.GetNext("SaveMedia"));
             Assert.IsType<DiskDone>(submitter.GetNext("LabelPage"));
             state.FilingInfo.TransmittalFormInfos = new ArrayList { new TransmittalFormInfo { Name = "UI-3/40" } };
