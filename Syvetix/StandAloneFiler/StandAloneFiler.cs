@@ -729,9 +729,8 @@ namespace Syvetix.StandAloneFiler
 					}
 				}
 			}
-			StandAloneFiler saf = new StandAloneFiler();
-			saf.InitWizard();
-			StandAloneFilerWizardState sstate = (StandAloneFilerWizardState)saf.GetState();
+			InitWizard();
+			StandAloneFilerWizardState sstate = (StandAloneFilerWizardState)GetState();
 			sstate.FromForm = false;
 			sstate.FilingInfos = fis;
 			sstate.RegistrationInfo = regInfo;
